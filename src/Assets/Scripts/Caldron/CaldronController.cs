@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CaldronController : MonoBehaviour
+{
+    public SpellMovement gameManager;
+    public Animator myAnimator;
+
+    public void SpawnSpell()
+    {
+        gameManager.toWall();
+    }
+
+    public void SpawnAnimation()
+    {
+        SpawnSpell();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TalkBalloonBehaviour : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class ActionData : ScriptableObject {
+	//variable
+	public TamagotchiSimpleAction action;
+}

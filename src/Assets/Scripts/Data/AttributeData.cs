@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class AttributeData : ScriptableObject {
+	//variable
+	public TamagotchiAttributes attributes;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class FoodData : ScriptableObject {
+	//variable
+	public FoodDetails food;
+}

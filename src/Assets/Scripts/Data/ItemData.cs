@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class ItemData : ScriptableObject {
+	//variable
+	public ItemRef item;
+}

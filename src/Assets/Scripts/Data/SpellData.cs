@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class SpellData : ScriptableObject {
+	//variable
+	public SpellDetails spell;
+}

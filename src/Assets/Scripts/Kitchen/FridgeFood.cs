@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FridgeFood {
+	public FoodIdentifier identifier;
+	public int quantity;
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections;
+public class BroomGameHudController : MonoBehaviour
+{
+    public tk2dUIProgressBar lifeBar;
+    public TextMesh coinCount;
+    public SpriteRenderer flashEffect;
+
+    void Update()
+    {
+        coinCount.text = "" + BroomController.instance.coins;
+        lifeBar.Value = BroomController.instance.life / BroomController.instance.maxLife;
+    }
+
+    public void Screenshot()
+    {
+        if (TutorialMasterManager.IsEnded) AnalyticsController.static_LogEvent("/sala/voo-de-vassoura/fim/foto", "botao");
+        else AnalyticsController.static_LogEvent("/tutorial/voo-de-vassoura/fim/foto", "botao");
+
+        SoundController.Static_PlaySound (ClipID.SFX_SCREENSHOT);
+        StartCoroutine(ScreenshotManager.Save("screenshot_name"));
+
+        StopCoroutine("FlashEffect");
+        StartCoroutine("FlashEffect");
+    }
+
+    IEnumerator FlashEffect()
+    {
+        float alpha = 0;
+        float flashSpeed = .14f;
+        flashEffect.color = new Color(1, 1, 1, 0);
+        while (alpha < 1)
+        {
+            yield return new WaitForEndOfFrame();
+            alpha += flashSpeed;
+
+            flashEffect.color = new Color(1, 1, 1, alpha);
+        }
+        alpha = 1;
+
+        while (alpha > 0)
+        {
+            yield return new WaitForEndOfFrame();
+            alpha -= flashSpeed;
+
+            flashEffect.color = new Color(1, 1, 1, alpha);
+        }
+    }
+
+    public void Exit()
+    {
+        SoundController.Static_PlaySound(ClipID.SFX_CLICK);
+
+        if (TutorialMasterManager.IsEnded) AnalyticsController.static_LogEvent("/sala/voo-de-vassoura/fim/sair", "botao");
+        else AnalyticsController.static_LogEvent("/tutorial/voo-de-vassoura/fim/sair", "botao");
+
+        TransitionManager.instance.TransitionIn("MainRoom");
+    }
+
+    public void ExitAndSaveCoins()
+    {
+        if (TutorialMasterManager.IsEnded) AnalyticsController.static_LogEvent("/sala/voo-de-vassoura/sair", "botao");
+        else AnalyticsController.static_LogEvent("/tutorial/voo-de-vassoura/sair", "botao");
+
+        TamagotchiController.CoinsToAdd(BroomController.instance.coins);
+        SoundController.Static_PlaySound(ClipID.SFX_CLICK);
+        TransitionManager.instance.TransitionIn("MainRoom");
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GeniusButtonRef : MonoBehaviour
+{
+    public GameObject right;
+    public GameObject wrong;
+}
