@@ -139,9 +139,10 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit();
-			if (!enabled || !gameObject.activeInHierarchy || !bounds.Contains(ray.origin)) return false;
+			float distance = transform.position.z - ray.origin.z;
+			if (!enabled || !gameObject.activeInHierarchy || !bounds.Contains(ray.origin) || distance < 0 || distance > maxDistance) return false;
 			hit.collider = this; hit.point = new Vector3(ray.origin.x, ray.origin.y, transform.position.z);
-			hit.distance = Mathf.Abs(transform.position.z - ray.origin.z);
+			hit.distance = distance;
 			return true;
 		}
 	}

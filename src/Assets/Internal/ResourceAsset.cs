@@ -121,3 +121,33 @@ public class ResourceScriptableObject : ResourceAsset
 
 	public static Type AssetType() => typeof(ScriptableObject);
 }
+
+[System.Serializable]
+public class ResourceAsset
+{
+	//--------------------------------------------------------------------------
+	// Data: the asset's path under a Resources folder, as Resources.Load takes it.
+
+	[SerializeField] protected string path;
+
+	private UnityEngine.Object loaded;
+
+	//--------------------------------------------------------------------------
+	// Actions.
+
+	public T Get<T>() where T : UnityEngine.Object
+	{
+		if (loaded == null)
+			loaded = Resources.Load<T>(path);
+		return loaded as T;
+	}
+
+	public ResourceRequest LoadAsync<T>() where T : UnityEngine.Object => Resources.LoadAsync<T>(path);
+
+	public void Unload()
+	{
+		if (loaded != null && !(loaded is GameObject))
+			Resources.UnloadAsset(loaded);
+		loaded = null;
+	}
+};

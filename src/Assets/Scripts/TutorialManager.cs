@@ -250,7 +250,7 @@ public class TutorialManager : MonoBehaviour
 	
 	public void OnTutorialOver()
 	{
-		TutorialPhaseManager.instance.OnTutorialOver();
+		TutorialMasterManager.OnTutorialOver();
 	}
 	
 	public void CancelBlockers()

@@ -11,7 +11,7 @@ public class PopupBehaviour : MonoBehaviour {
 	
 	[System.Serializable]
 	public class AnimStateConfig{
-		public ClipID clipID = ClipID.NULL;
+		public ClipID clipID = ClipID.NONE;
 		public Vector3 targetScale = Vector3.one;
 		public bool useTween = true;
 		public float timeTween = 0.3f;
@@ -40,7 +40,7 @@ public class PopupBehaviour : MonoBehaviour {
 	}
 
 	protected void StartTween(AnimStateConfig tweenConfig, string endAlert = ""){
-		if(tweenConfig.clipID != ClipID.NULL)SoundController.Static_PlaySound(tweenConfig.clipID);
+		if(tweenConfig.clipID != ClipID.NONE)SoundController.Static_PlaySound(tweenConfig.clipID);
 		if(tweenConfig.useTween){
 			Hashtable data = new Hashtable();
 			data.Add("scale", tweenConfig.targetScale);

@@ -351,12 +351,7 @@ public class TutorialMasterManager : MonoBehaviour
 
                 if (currGroup >= tutorialGroups.Length)
                 {
-                    PlayerPrefs.SetInt("TutorialPhaseCompleted", 1);
-
-                    if (onTutorialEnded != null)
-                    {
-                        onTutorialEnded();
-                    }
+                    OnTutorialOver();
                 }
             }
 
@@ -364,6 +359,16 @@ public class TutorialMasterManager : MonoBehaviour
             {
                 _TryRunCurrStep(codeIDOfNext, waitTimeNext);
             }
+        }
+    }
+
+    public static void OnTutorialOver()
+    {
+        PlayerPrefs.SetInt("TutorialPhaseCompleted", 1);
+
+        if (onTutorialEnded != null)
+        {
+            onTutorialEnded();
         }
     }
 
@@ -452,7 +457,7 @@ public class TutorialMasterManager : MonoBehaviour
 
                         if (transmorpMouse.enabled)
                         {
-                            if (TamagotchiController.instance.tamagotchiBehaviour.currentForm != Form.IDLE)
+                            if (TamagotchiController.instance.tamagotchiBehaviour.currentForm != Forms.HUMAN)
                             {
                                 tutorialGroups[currGroup].currStep = 7;
                             }

@@ -111,7 +111,7 @@ public class AdventureGameOver : MonoBehaviour
         {
             int coins = 0;
 
-            if (item.myType == TamagotchiItem.ItemType.COINS)
+            if (item.myType == TamagotchiItem.ItemType.COINS_BRONZE)
                 coins = item.quantity;
 
             if (item.myType == TamagotchiItem.ItemType.COINS_SILVER)

@@ -488,7 +488,7 @@ public class GameActionsController : MonoBehaviour {
                 return;
             
             if (act.currentCooldown == 0)
-                TamagotchiController.instance.UpdateTamagotchiStats(act.attributesModifier, isCooldown:true);
+                TamagotchiController.instance.UpdateTamagotchiStats(act.attributesModifier, isForcedUpdate: true);
             
             AnalyticsController.static_LogEvent("/" + AnalyticsController.GetCurrentScene() + "/inventario/aventura",
                 "game");
@@ -713,7 +713,7 @@ public class GameActionsController : MonoBehaviour {
             return;
 
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance) {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
 
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
@@ -732,7 +732,7 @@ public class GameActionsController : MonoBehaviour {
             return;
 
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance) {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
 
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
@@ -753,7 +753,7 @@ public class GameActionsController : MonoBehaviour {
 
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance)
         {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
 
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
@@ -775,7 +775,7 @@ public class GameActionsController : MonoBehaviour {
 
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance)
         {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
 
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
@@ -795,7 +795,7 @@ public class GameActionsController : MonoBehaviour {
             return;
 
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance) {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
 
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
@@ -814,7 +814,7 @@ public class GameActionsController : MonoBehaviour {
             return;
         }
         if (actParameter.currentCooldown == 0 && TamagotchiController.instance) {
-            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isCooldown: true);
+            TamagotchiController.instance.UpdateTamagotchiStats(actParameter.attributesModifier, isForcedUpdate: true);
         }
         SoundController.Static_PlaySound(ClipID.SFX_CLICK);
         if (TransitionManager.instance) {

@@ -158,7 +158,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 																				 && ScreenEffectManager.instance.fog != null 
 																				 && ScreenEffectManager.instance.fog.activeSelf) || spellDetails.spellIndentifier != Spell.FOGCANCEL )
 							{
-								if((spellDetails.spellIndentifier == Spell.TRANSFORMHUMAN && TamagotchiController.instance.tamagotchiBehaviour.currentForm != FormType.HUMAN) || spellDetails.spellIndentifier != Spell.TRANSFORMHUMAN)
+								if((spellDetails.spellIndentifier == Spell.TRANSFORMHUMAN && TamagotchiController.instance.tamagotchiBehaviour.currentForm != Forms.HUMAN) || spellDetails.spellIndentifier != Spell.TRANSFORMHUMAN)
 								{
 									if(newSpellAvailableEffect != null)
 									{
@@ -470,7 +470,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 	
 							if((sD.spellIndentifier == Spell.FOGCANCEL && ScreenEffectManager.instance.fog.activeSelf) || sD.spellIndentifier != Spell.FOGCANCEL )
 							{
-								if((sD.spellIndentifier == Spell.TRANSFORMHUMAN && TamagotchiController.instance.tamagotchiBehaviour.currentForm != FormType.HUMAN) || sD.spellIndentifier != Spell.TRANSFORMHUMAN)
+								if((sD.spellIndentifier == Spell.TRANSFORMHUMAN && TamagotchiController.instance.tamagotchiBehaviour.currentForm != Forms.HUMAN) || sD.spellIndentifier != Spell.TRANSFORMHUMAN)
 								{
 										sD.showNewSpellBarEffect = false;
 								}

@@ -197,7 +197,7 @@ public class Inventory : MonoBehaviour
 			CancelInvoke("OpenDoor");
 			if (!alreadyOpenInventoryDoor)
 			{
-				if(audioClipOpenDoor != ClipID.SFX_Null)
+				if(audioClipOpenDoor != ClipID.NONE)
 					SoundController.Static_PlaySound(audioClipOpenDoor,false,0);
 				
 				if(!inventoryDoor.gameObject.activeSelf)

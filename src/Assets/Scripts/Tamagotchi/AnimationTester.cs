@@ -66,9 +66,6 @@ public class AnimationTester : MonoBehaviour {
 
 	public void PlayGrandmaBertaSuccess()
 	{
-		if (GrandmaBertaAnim.instance) {
-			GrandmaBertaAnim.instance.SetAnimationState(GrandmaBertaAnim.GrandmaAnimationState.SPELLRIGHT);
-		}
 		if (LeocadiaAnimController.instance) {
 			LeocadiaAnimController.instance.SetAnimationState(LeocadiaAnimController.LeocadiaAnimationState.SPELLRIGHT);
 		}
@@ -76,10 +73,6 @@ public class AnimationTester : MonoBehaviour {
 	
 	public void PlayGrandmaBertaFail()
 	{
-		if (GrandmaBertaAnim.instance) {
-			GrandmaBertaAnim.instance.SetAnimationState (GrandmaBertaAnim.GrandmaAnimationState.SPELLFAIL);
-		}
-
 		if (LeocadiaAnimController.instance) {
 			LeocadiaAnimController.instance.SetAnimationState(LeocadiaAnimController.LeocadiaAnimationState.SPELLFAIL);
 		}

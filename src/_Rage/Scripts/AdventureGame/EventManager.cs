@@ -98,7 +98,7 @@ public class EventManager : MonoBehaviour
         {
             int totalCoins = 0;
 
-            if (item.myType == TamagotchiItem.ItemType.COINS_BASIC)
+            if (item.myType == TamagotchiItem.ItemType.COINS_BRONZE)
                 totalCoins = item.quantity;
             if (item.myType == TamagotchiItem.ItemType.COINS_SILVER)
                 totalCoins = item.quantity * 100;

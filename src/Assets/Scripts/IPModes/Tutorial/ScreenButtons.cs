@@ -9,7 +9,7 @@ public class ScreenButtons : MonoBehaviour {
 	public Transform buttonsStartPosition;
 	public bool createButtons = true;
 	public bool positionButtons = true;
-	public SpellButtonsHud spellButtons;
+	public SpellUseScreen spellButtons;
 	public int maxCols;
 	public float widthOffset;
 	public float heightOffset;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class SpellUseScreen : MonoBehaviour {
 
@@ -8,8 +9,20 @@ public class SpellUseScreen : MonoBehaviour {
     public float widthOffset;
     public float heightOffset;
 
+    private List<GameObject> createdButtons = new List<GameObject>();
+
     void Awake()
     {
+        CreateSpellButtons();
+    }
+
+    public void CreateSpellButtons()
+    {
+        foreach (GameObject created in createdButtons)
+            Destroy(created);
+        createdButtons.Clear();
+        buttonPrefab.SetActive(true);
+
         int row = 0;
         int col = 0;
 
@@ -59,9 +72,10 @@ public class SpellUseScreen : MonoBehaviour {
             actionCreated.GetComponentInChildren<TextMesh>().text = s.spellName;
             
             actionCreated.transform.parent = this.transform;
+            createdButtons.Add(actionCreated);
             col++;
         }
 
-        Destroy(buttonPrefab);
+        buttonPrefab.SetActive(false);
     }
 }

@@ -1,0 +1,8 @@
+// The low-attribute warnings shown over the apprentice.
+public enum Warnings
+{
+	ENERGY,
+	HAPPINESS,
+	HIGYENE,
+	MANA
+}

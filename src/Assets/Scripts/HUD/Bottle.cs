@@ -1,0 +1,8 @@
+// The HUD's attribute bottles.
+public enum Bottle
+{
+	ENERGY,
+	HYGIENE,
+	MANA,
+	HAPPINESS
+}

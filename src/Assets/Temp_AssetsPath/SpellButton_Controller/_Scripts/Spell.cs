@@ -1,0 +1,22 @@
+// The spells, one for each of SpellManager's spell methods. Saved as an int: the order is the save format.
+public enum Spell
+{
+	NONE,
+	TRANSFORMHUMAN,
+	TRANSMORPHMOUSE,
+	TRANSFORMBUNNY,
+	TRANSFORMBAT,
+	CONJUREFOOD,
+	CONJUREDRINK,
+	CONJUREOWL,
+	CONJUREGEOGRAPHER,
+	MAGICSHOWER,
+	MAGICBRUSH,
+	FOGRED,
+	FOGGREEN,
+	FOGBLUE,
+	FOGYELLOW,
+	FOGCANCEL,
+	EARTHQUAKE,
+	FLOATING
+}
