@@ -304,6 +304,8 @@ namespace UnityEngine
 			var host = Environment.GetEnvironmentVariable("GAME_PING_HOST") ?? "127.0.0.1";
 			this.ip = address;
 			reply = new System.Net.NetworkInformation.Ping().SendPingAsync(host, 2000);
+			// Frames run faster than real time: the answer (or the time-out) is awaited here, so it comes in the first frame.
+			try { reply.Wait(); } catch (AggregateException) { }
 		}
 		public string ip { get; private set; }
 		public bool isDone { get { return reply.IsCompleted; } }

@@ -54,6 +54,14 @@ namespace UnityEngine.Headless
 			return resources.TryGetValue(path, out build) ? build() : null;
 		}
 
+		/// <summary>Builds a prefab: its objects get no messages, stay out of the scene and survive scene loads.</summary>
+		public static GameObject Prefab(Func<GameObject> build)
+		{
+			GameObject root = null;
+			Build(() => root = Asset(build()));
+			return root;
+		}
+
 		/// <summary>Makes a prefab: the hierarchy leaves the scene, gets no messages and survives scene loads.</summary>
 		public static GameObject Asset(GameObject root)
 		{
@@ -79,6 +87,7 @@ namespace UnityEngine.Headless
 					var m = Method(c.GetType(), "OnLevelWasLoaded");
 					if (m != null) Call(c, m, Application.loadedLevel, true);
 				}
+			DestroyDue();
 			Console.WriteLine("[scene] loaded " + name);
 			SceneLoaded?.Invoke(name);
 		}
@@ -127,9 +136,14 @@ namespace UnityEngine.Headless
 			ResumeCoroutines(false);
 			foreach (var b in Behaviours()) if (Running(b)) CallMessage(b, "LateUpdate");
 			ResumeCoroutines(true);
-			foreach (var d in destroyQueue.ToList()) if (d.time <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.target); }
+			DestroyDue();
 			Input.EndFrame();
 			if (pendingScene != null) LoadSceneNow(pendingScene);
+		}
+
+		static void DestroyDue()
+		{
+			foreach (var d in destroyQueue.ToList()) if (d.time <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.target); }
 		}
 
 		static bool Running(Behaviour b) { return b.started && b.enabled && !b.destroyed && b.owner.activeInHierarchy; }
@@ -338,11 +352,8 @@ namespace UnityEngine.Headless
 			object mapped;
 			if (map.TryGetValue(value, out mapped)) return mapped;
 			var type = value.GetType();
-			if (value is Object)
-			{
-				if (!(value is GameObject || value is Component) && value is ScriptableObject == false && type.GetCustomAttribute<SerializableAttribute>() == null) return value;
-				return value;
-			}
+			if (value is Material material) return new Material(material);
+			if (value is Object) return value;
 			if (type.IsPrimitive || type.IsEnum || value is string || value is Delegate || type.IsValueType && !HasReferences(type)) return value;
 			if (value is Array array)
 			{
@@ -358,6 +369,14 @@ namespace UnityEngine.Headless
 				foreach (var item in list) copy.Add(CloneValue(item, map));
 				return copy;
 			}
+			if (value is IDictionary dictionary && type.IsGenericType)
+			{
+				var copy = (IDictionary)Activator.CreateInstance(type);
+				map[value] = copy;
+				foreach (DictionaryEntry e in dictionary) copy[e.Key] = CloneValue(e.Value, map);
+				return copy;
+			}
+			if (type.Assembly == typeof(object).Assembly) return value;
 			if (type.GetCustomAttribute<SerializableAttribute>() != null && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null || type.IsValueType)
 			{
 				var copy = type.IsValueType ? value : Activator.CreateInstance(type, true);
@@ -413,6 +432,7 @@ namespace UnityEngine.Headless
 		internal static bool Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions options)
 		{
 			bool received = false;
+			if (!g.activeInHierarchy) return false;
 			foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
 			{
 				if (c.destroyed) continue;
@@ -459,6 +479,11 @@ namespace UnityEngine.Headless
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
+			if (!owner.owner.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
 			var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
 			coroutines.Add(co);
 			Step(co);

@@ -7,6 +7,7 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
+	[Serializable]
 	public class UnityEvent
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
@@ -15,6 +16,7 @@ namespace UnityEngine.Events
 		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 	}
+	[Serializable]
 	public class UnityEvent<T0>
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
@@ -49,7 +51,7 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour { public bool interactable = true; }
 	public class Button : Selectable
 	{
-		public class ButtonClickedEvent : Events.UnityEvent { }
+		[Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 	public class Scrollbar : Selectable { public float value; }
