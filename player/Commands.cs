@@ -15,7 +15,7 @@ public class Commands
 		this.output = output;
 		Engine.Reset(dataPath);
 		Scenes.Register();
-		Engine.LoadSceneNow(scene);
+		Engine.StartScene(scene);
 	}
 
 	/// <summary>Runs one command; false once the player quits.</summary>

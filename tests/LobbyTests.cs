@@ -8,18 +8,22 @@ public class LobbyTests
 	{
 		using (var play = new Play("Lobby"))
 		{
-			play.Do("wait 3", "click PlayButton", "wait 3");
+			play.Do("click PlayButton", "wait 3");
 			Assert.Equal(new[] { "Lobby", "Customization" }, play.Loaded);
 		}
 	}
 
 	[Fact]
-	public void PlayIsIgnoredWhileTheLobbyIsStillTransitioningIn()
+	public void PlayIsIgnoredWhileTheTransitionIntoTheLobbyRuns()
 	{
-		using (var play = new Play("Lobby"))
+		using (var play = new Play("AdmobBanner"))
 		{
+			play.Do("wait 4.1");
+			Assert.Equal("Lobby", Application.loadedLevelName);
 			play.Do("click PlayButton", "wait 3");
 			Assert.Equal("Lobby", Application.loadedLevelName);
+			play.Do("click PlayButton", "wait 3");
+			Assert.Equal("Customization", Application.loadedLevelName);
 		}
 	}
 }

@@ -71,7 +71,10 @@ namespace UnityEngine.Headless
 
 		// ---- scenes ----
 		public static void LoadScene(string name) { pendingScene = name; }
-		public static void LoadSceneNow(string name)
+		/// <summary>The scene the application starts with: as in Unity, it gets no OnLevelWasLoaded.</summary>
+		public static void StartScene(string name) { LoadSceneNow(name, false); }
+		public static void LoadSceneNow(string name) { LoadSceneNow(name, true); }
+		static void LoadSceneNow(string name, bool sendLoaded)
 		{
 			pendingScene = null;
 			foreach (var g in objects.Where(g => g.transform.parentTransform == null && !g.kept).ToList()) DestroyNow(g);
@@ -80,7 +83,7 @@ namespace UnityEngine.Headless
 			Action layout;
 			if (layouts.TryGetValue(name, out layout) && layout != null) Build(layout);
 			else Console.WriteLine("[scene] '" + name + "' has no layout yet: the scene is empty.");
-			foreach (var g in SceneObjects().Where(g => g.activeInHierarchy).ToList())
+			foreach (var g in SceneObjects().Where(g => sendLoaded && g.activeInHierarchy).ToList())
 				foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
 				{
 					if (c.destroyed || !g.activeInHierarchy) continue;
@@ -556,6 +559,12 @@ namespace UnityEngine.Headless
 			if (c2 != null) Send(self, "OnTriggerEnter2D", c2, true, SendMessageOptions.DontRequireReceiver);
 			Send(self, "OnCollisionEnter", new Collision(other), true, SendMessageOptions.DontRequireReceiver);
 			Send(self, "OnCollisionEnter2D", new Collision2D(other), true, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>The application goes to the background (true) or comes back (false), as the device tells Unity.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (var b in Behaviours()) if (!b.destroyed && b.owner.activeInHierarchy) { var m = Pick(b.GetType(), "OnApplicationPause", true); if (m != null) Call(b, m, paused, true); }
 		}
 
 		/// <summary>An animation event: the clip's message sent to the animated object.</summary>
