@@ -23,6 +23,16 @@ public class Commands
 	{
 		var words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
+		try { return Execute(words, line); }
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException)
+		{
+			output.WriteLine("bad command: " + line.Trim());
+			return true;
+		}
+	}
+
+	bool Execute(string[] words, string line)
+	{
 		switch (words[0])
 		{
 			case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;

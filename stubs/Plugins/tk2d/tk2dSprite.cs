@@ -32,8 +32,20 @@ public class tk2dBaseSprite : MonoBehaviour, IDescribed
 {
 	public tk2dSpriteCollectionData collection;
 	public int spriteId;
-	public Color color = Color.white;
+	Color spriteColor = Color.white;
+	bool fading;
 	public Vector3 scale = Vector3.one;
+	/// <summary>The sprite's colour; a fade that ends, fully shown or fully hidden, goes to the log.</summary>
+	public Color color
+	{
+		get { return spriteColor; }
+		set
+		{
+			spriteColor = value;
+			if (value.a > 0f && value.a < 1f) fading = true;
+			else if (fading) { fading = false; Debug.Log("[sprite] " + name + ": " + (CurrentSprite != null ? CurrentSprite.name : "none") + (value.a >= 1f ? " faded in" : " faded out")); }
+		}
+	}
 	public tk2dSpriteCollectionData Collection { get { return collection; } }
 	public tk2dSpriteDefinition CurrentSprite { get { return collection != null && collection.Count > 0 ? collection.spriteDefinitions[spriteId] : null; } }
 	/// <summary>An id out of the collection is clamped into it, as 2D Toolkit does.</summary>
