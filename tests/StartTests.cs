@@ -23,4 +23,19 @@ public class StartTests
 			Assert.Equal(new[] { "Splash", "AdmobBanner", "Lobby" }, play.Loaded);
 		}
 	}
+
+	[Fact]
+	public void OnlineTheAdScreenMovesOnAsSoonAsTheAdFailsToLoad()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_INTERNET", "lan");
+		try
+		{
+			using (var play = new Play("AdmobBanner"))
+			{
+				play.Do("wait 0.1");
+				Assert.Equal(new[] { "AdmobBanner", "Lobby" }, play.Loaded);
+			}
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_INTERNET", null); }
+	}
 }
