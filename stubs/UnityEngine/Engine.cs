@@ -292,10 +292,12 @@ namespace UnityEngine.Headless
 			var go = original as GameObject ?? (original as Component)?.gameObject;
 			if (go == null)
 			{
-				var copy = (Object)CloneValue(original, new Dictionary<object, object>());
+				var copy = (Object)Activator.CreateInstance(original.GetType(), true);
+				copy.name = original.name + "(Clone)";
+				CopyFields(original, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
 				return copy;
 			}
-			var map = new Dictionary<object, object>();
+			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = null;
 			Build(() =>
 			{

@@ -119,7 +119,7 @@ public class iTween : MonoBehaviour
 
 	void SetColor(Color c, bool alphaOnly)
 	{
-		foreach (var o in Headless(gameObject))
+		foreach (var o in UnityEngine.Headless.Engine.Hierarchy(gameObject, true))
 		{
 			var s = o.GetComponent<SpriteRenderer>(); if (s != null) s.color = alphaOnly ? new Color(s.color.r, s.color.g, s.color.b, c.a) : c;
 			var k = o.GetComponent<tk2dBaseSprite>(); if (k != null) k.color = alphaOnly ? new Color(k.color.r, k.color.g, k.color.b, c.a) : c;
@@ -128,6 +128,4 @@ public class iTween : MonoBehaviour
 			var r = o.GetComponent<Renderer>(); if (r != null) r.material.color = alphaOnly ? new Color(r.material.color.r, r.material.color.g, r.material.color.b, c.a) : c;
 		}
 	}
-
-	static System.Collections.Generic.IEnumerable<GameObject> Headless(GameObject root) { return UnityEngine.Headless.Engine.Hierarchy(root, true); }
 }
