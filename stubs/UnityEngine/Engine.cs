@@ -508,7 +508,13 @@ namespace UnityEngine.Headless
 				try { more = co.routine.MoveNext(); }
 				catch (Exception e) { Report(e); more = false; }
 				if (co.done) return;
-				if (!more) { co.done = true; coroutines.Remove(co); return; }
+				if (!more)
+				{
+					co.done = true; coroutines.Remove(co);
+					// The coroutines that waited for it go on at once, as Unity's do.
+					foreach (var waiting in coroutines.Where(c => c.waitFor == co).ToList()) Step(waiting);
+					return;
+				}
 				var y = co.routine.Current;
 				co.resumeFrame = Time.frameCount + 1; co.resumeTime = 0; co.endOfFrame = false; co.waitFor = null;
 				if (y is WaitForSeconds w) co.resumeTime = Time.time + w.seconds;
