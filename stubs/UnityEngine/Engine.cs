@@ -186,15 +186,20 @@ namespace UnityEngine.Headless
 		{
 			var b = c as Behaviour;
 			if (b == null) return;
-			if (b.enableSent) { b.enableSent = false; if (b is MonoBehaviour) CallMessage(b, "OnDisable"); }
+			SendDisable(b);
 			if (b is MonoBehaviour m) StopCoroutines(m, x => true);
+		}
+
+		static void SendDisable(Behaviour b)
+		{
+			if (b.enableSent) { b.enableSent = false; if (b is MonoBehaviour) CallMessage(b, "OnDisable"); }
 		}
 
 		internal static void EnabledChanged(Behaviour b)
 		{
 			if (b.owner == null || b.owner.asset || building > 0 || !b.owner.activeInHierarchy) return;
 			if (b.enabled) Activate(b);
-			else if (b.enableSent) { b.enableSent = false; if (b is MonoBehaviour) CallMessage(b, "OnDisable"); }
+			else SendDisable(b);
 		}
 
 		internal static void SetActive(GameObject g, bool value)
@@ -215,7 +220,7 @@ namespace UnityEngine.Headless
 				foreach (var c in h.components.ToList())
 				{
 					if (c.destroyed) continue;
-					if (active) { if (h.activeInHierarchy) Activate(c); }
+					if (active) Activate(c);
 					else Deactivate(c);
 				}
 			}
@@ -260,7 +265,7 @@ namespace UnityEngine.Headless
 			var b = c as Behaviour;
 			if (b != null && !c.owner.asset)
 			{
-				if (b.enableSent) { b.enableSent = false; if (b is MonoBehaviour) CallMessage(b, "OnDisable"); }
+				SendDisable(b);
 				if (b.awoken && b is MonoBehaviour) CallMessage(b, "OnDestroy");
 			}
 			c.destroyed = true;
