@@ -63,7 +63,7 @@ public class Commands
 	/// <summary>An active object by its path in the hierarchy, or by its name alone.</summary>
 	public static GameObject Find(string path)
 	{
-		return GameObject.Find(path) ?? Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == path);
+		return GameObject.Find(path);
 	}
 
 	static void Type(GameObject target, string text)
