@@ -36,7 +36,7 @@ public class Commands
 		switch (words[0])
 		{
 			case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-			case "click": With(words, 2, () => Engine.Click(Find(words[1]))); break;
+			case "click": var path = line.Trim().Substring(6).Trim(); With(new[] { "click", path }, 2, () => Engine.Click(Find(path))); break;
 			case "type": With(words, 2, () => Type(Find(words[1]), words.Length > 2 ? words[2] : "")); break;
 			case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
 			case "tilt":

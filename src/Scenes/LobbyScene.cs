@@ -10,8 +10,8 @@ public static class LobbyScene
 		Transitions();
 
 		var navigation = Scenes.Object("ScreenNavigation").AddComponent<ScreenNavigation>();
-		navigation.sleepStartTime = new HourTime { hour = 22 };
-		navigation.sleepEndTime = new HourTime { hour = 7 };
+		navigation.sleepStartTime = new HourTime { hour = Scenes.SleepStartHour };
+		navigation.sleepEndTime = new HourTime { hour = Scenes.SleepEndHour };
 		var play = Scenes.Object("PlayButton", navigation.transform);
 		play.AddComponent<SpriteRenderer>().sprite = Scenes.Sprite("play");
 		play.AddComponent<BoxCollider>();

@@ -167,6 +167,8 @@ namespace UnityEngine.Headless
 			if (c is Transform) return c;
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (var t in new[] { r.m_Type0, r.m_Type1 }) if (t != null && g.GetComponent(t) == null) g.AddComponent(t);
+			// A scene's or a prefab's component comes with the values Unity's serializer gives its fields.
+			if (building > 0 && c is MonoBehaviour) JsonAsset.Defaults(c, 0);
 			if (g.asset) return c;
 			if (building > 0) pendingActivation.Add(c);
 			else if (g.activeInHierarchy) Activate(c);

@@ -1765,6 +1765,7 @@ public class MemoryCard : System.Object {
 	private static void SaveCurrentTime ()
 	{
 		instance.data.lastLogin = DateTime.Now.ToUniversalTime ();
+		PlayerPrefs.SetString ("LastLogin", instance.data.lastLogin.ToString ("o"));
 	}
 
 	private static DateTime LoadLastLoggedTime ()

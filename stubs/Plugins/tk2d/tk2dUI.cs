@@ -53,8 +53,10 @@ public class tk2dUIProgressBar : MonoBehaviour, IDescribed
 	public string Describe() { return "bar " + value.ToString("0.00"); }
 }
 
-public class tk2dUIScrollbar : MonoBehaviour, IDescribed
+/// <summary>A slider: the player's `type` drags it to the value typed (0 to 1).</summary>
+public class tk2dUIScrollbar : MonoBehaviour, IDescribed, ITypable
 {
+	public void Type(string typed) { Value = float.Parse(typed, System.Globalization.CultureInfo.InvariantCulture); }
 	float value;
 	public float Value { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 	public void SetScrollPercentWithoutEvent(float percent) { value = Mathf.Clamp01(percent); }

@@ -586,7 +586,7 @@ public class GameActionsController : MonoBehaviour {
                 if (TamagotchiController.instance.myCustomization.isMale) {
                     rankReq = TamagotchiController.instance.rankUpValues.Find(x => x.rank == attReq.rank).maleName;
                 } else {
-                    rankReq = TamagotchiController.instance.rankUpValues.Find(x => x.rank == attReq.rank).maleName;
+                    rankReq = TamagotchiController.instance.rankUpValues.Find(x => x.rank == attReq.rank).femaleName;
                 }
                 msg += "Você deve ter pelo menos o rank de " + rankReq + ". \n";
             }
@@ -875,7 +875,7 @@ public class GameActionsController : MonoBehaviour {
             }
 
             // Forced Actions
-            if (TamagotchiController.instance == null) {
+            if (TamagotchiController.instance != null) {
                 for (int i = 0; i < forcedActions.Count; i++) {
                     var forc = forcedActions[i];
 

@@ -130,7 +130,7 @@ public class TamagotchiController : MonoBehaviour {
 		myTamagotchiAttributes.maxExperience = currentLevelUpgrade.maxExperience;
 
 		for (int r = 0; r < rankUpValues.Count - 1; r++) {
-			if (myTamagotchiAttributes.level >= rankUpValues [r].minLevel) {
+			if (myTamagotchiAttributes.level + 1 >= rankUpValues [r].minLevel) {
 				myTamagotchiAttributes.rank = rankUpValues [r].rank;
 			}
 		}
