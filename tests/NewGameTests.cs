@@ -55,7 +55,7 @@ public class NewGameTests
 		{
 			play.Do("click PlayButton", "wait 3");
 			Assert.Equal("Room", Application.loadedLevelName);
-			Assert.Equal(1, PlayerPrefs.GetInt("ShowSleepWarning"));
+			Assert.Equal("Já fui dormir", play["WarningPopUp/Text"].GetComponent<TextMesh>().text);
 		}
 	}
 

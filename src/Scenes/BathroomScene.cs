@@ -1,0 +1,7 @@
+public static class BathroomScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}

@@ -1,0 +1,7 @@
+public static class GardenScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}

@@ -1,0 +1,7 @@
+public static class KitchenScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}

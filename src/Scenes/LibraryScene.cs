@@ -1,0 +1,7 @@
+public static class LibraryScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}

@@ -1,0 +1,7 @@
+public static class RoomScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}

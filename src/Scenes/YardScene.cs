@@ -1,0 +1,7 @@
+public static class YardScene
+{
+	public static void Build()
+	{
+		MainRoomScene.Home();
+	}
+}
