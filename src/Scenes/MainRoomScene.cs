@@ -18,6 +18,7 @@ public static class MainRoomScene
 		public GameObject actions;
 		public TamagotchiController apprentice;
 		public InterfaceController ui;
+		public KitchenFoodManager kitchen;
 	}
 
 	public static Room Home()
@@ -31,7 +32,7 @@ public static class MainRoomScene
 		Scenes.Object("NotificationHandler").AddComponent<NotificationHandler>();
 		var spells = Scenes.Object("SpellManager").AddComponent<SpellManager>();
 		spells.spells = Scenes.Data<SpellData, SpellDetails>("Data/Spells", d => d.spell);
-		var kitchen = Scenes.Object("KitchenFoodManager").AddComponent<KitchenFoodManager>();
+		var kitchen = home.kitchen = Scenes.Object("KitchenFoodManager").AddComponent<KitchenFoodManager>();
 		kitchen.tamagotchiAllFoodList = Scenes.Data<FoodData, FoodDetails>("Data/Foods", d => d.food);
 		kitchen.tamagotchiMyFoodList = new List<FridgeFood>();
 		kitchen.foodReferences = Scenes.Data<FoodData, KitchenFoodManager.FoodReference>("Data/Foods",

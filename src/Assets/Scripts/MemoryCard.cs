@@ -281,6 +281,9 @@ public class MemoryCard : System.Object {
 				SetRoomActions (GameActionsController.instance.tamagotchiRoomActions);
 				SetBathroomActions (GameActionsController.instance.tamagotchiBathroomActions);
 			}
+			if (PetManager.instance) {
+				SavePets (PetManager.instance.ExtractAllData ());
+			}
 		}
 
 		if (data.attribSave) {
@@ -895,6 +898,7 @@ public class MemoryCard : System.Object {
 				fridgeSave.quantity = fridge [i].quantity;
 			}
 		}
+		instance.data.fridge.RemoveAll (x => fridge.Find (f => f.identifier == x.food) == null);
 
 		instance.data.fridgeSave = true;
 	}
@@ -1761,6 +1765,44 @@ public class MemoryCard : System.Object {
 	}
 	#endregion
 
+
+	#region Pets
+	public static List<PetEntity.PetEntityData> GetPets ()
+	{
+		List<PetEntity.PetEntityData> pets = new List<PetEntity.PetEntityData> ();
+		string savedPets = PlayerPrefs.GetString ("Pets");
+		if (string.IsNullOrEmpty (savedPets)) {
+			return pets;
+		}
+
+		string[] petsTable = savedPets.Split ('|');
+		for (int i = 0; i < petsTable.Length; i++) {
+			string[] petTable = petsTable [i].Split (',');
+			PetEntity.PetEntityData pet = new PetEntity.PetEntityData ();
+			pet.type = (PetEntity.PetType)int.Parse (petTable [0]);
+			pet.name = petTable [1];
+			pet.attributes.health = float.Parse (petTable [2]);
+			pet.attributes.happiness = float.Parse (petTable [3]);
+			pet.attributes.hunger = float.Parse (petTable [4]);
+			pets.Add (pet);
+		}
+
+		return pets;
+	}
+
+	private static void SavePets (List<PetEntity.PetEntityData> pets)
+	{
+		string savedPets = string.Empty;
+		for (int i = 0; i < pets.Count; i++) {
+			savedPets += ((int)pets [i].type).ToString () + "," + pets [i].name + "," + pets [i].attributes.health + "," + pets [i].attributes.happiness + "," + pets [i].attributes.hunger;
+			if (i + 1 < pets.Count) {
+				savedPets += "|";
+			}
+		}
+
+		PlayerPrefs.SetString ("Pets", savedPets);
+	}
+	#endregion
 
 	private static void SaveCurrentTime ()
 	{

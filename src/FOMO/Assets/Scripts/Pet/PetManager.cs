@@ -26,6 +26,7 @@ public class PetManager : MonoBehaviour {
 
 	public void Start() {
 		if (Application.loadedLevelName == "Garden") {
+			ImportAllData(MemoryCard.GetPets());
 			foreach (PetEntity pet in pets) {
 				if (pet.type == PetEntity.PetType.OWL) {
 					owl.SetActive(true);
@@ -45,7 +46,7 @@ public class PetManager : MonoBehaviour {
 	}
 
 	public void PetInstantiation() {
-		if(pets.Count == 0 && Application.loadedLevelName == "Garden") {
+		if(pets.Count > 0 && Application.loadedLevelName == "Garden") {
 			foreach (PetEntity pet in pets) {
 				if (pet.type == PetEntity.PetType.OWL) {
 					owl.SetActive(true);
