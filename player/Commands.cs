@@ -44,7 +44,7 @@ public class Commands
 				Input.acceleration = new Vector3(float.Parse(xy[1], CultureInfo.InvariantCulture), float.Parse(xy[2], CultureInfo.InvariantCulture), 0);
 				break;
 			case "touch": With(words, 3, () => Engine.Touch(Find(words[1]), Find(words[2]))); break;
-			case "event": With(words, 3, () => Engine.AnimationEvent(Find(words[1]), words[2])); break;
+			case "event": With(words, 2, () => Engine.AnimationEvent(Find(words[1]), words[2])); break;
 			case "show": Show(); break;
 			case "quit": return false;
 			default: output.WriteLine("unknown command: " + words[0]); break;

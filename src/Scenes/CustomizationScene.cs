@@ -22,7 +22,6 @@ public static class CustomizationScene
 		custom.shirtColor = custom.femaleOriginalShirt;
 
 		var apprentice = Apprentice(null);
-		apprentice.AddComponent<AnimationTester>();
 		manager.animationSetter = apprentice.GetComponent<AnimationTester>();
 
 		manager.screens = new List<GameObject>
@@ -94,6 +93,7 @@ public static class CustomizationScene
 	{
 		var root = Scenes.Object("Apprentice", parent);
 		root.AddComponent<Animator>();
+		root.AddComponent<AnimationTester>();
 		var body = root.AddComponent<BodyPartsManager>();
 		body.hairParts = new List<GameObject> { Shape("Hair", root) };
 		body.skinParts = new List<GameObject> { Shape("Skin", root) };

@@ -9,6 +9,7 @@ public static class KitchenScene
 		home.kitchen.emptyFoodPlate = Scenes.Sprite("EmptyPlate", null, "prato_vazio").gameObject;
 		home.kitchen.fullFoodPlate = Scenes.Inactive(Scenes.Sprite("FullPlate", null, "prato_cheio").gameObject);
 		home.kitchen.foodBeingEaten = Scenes.Inactive(Scenes.Sprite("FoodBeingEaten", null, "comida").gameObject);
+		home.kitchen.GetComponentInParent<GeneralManager>().GetComponentInChildren<SpellManager>().kitchenFridgeEffect = Scenes.Object("FridgeMagic").AddComponent<ParticleSystem>();
 		home.ui.frezeerScreen = Scenes.Prefab("FridgeScreen", g =>
 		{
 			g.AddComponent<SpriteRenderer>().sprite = Scenes.Sprite("geladeira_aberta");

@@ -30,13 +30,7 @@ public static class MainRoomScene
 		home.actions = Managers();
 		Scenes.Object("CustomizationManager").AddComponent<CustomizationManager>();
 		Scenes.Object("NotificationHandler").AddComponent<NotificationHandler>();
-		var spells = Scenes.Object("SpellManager").AddComponent<SpellManager>();
-		spells.spells = Scenes.Data<SpellData, SpellDetails>("Data/Spells", d => d.spell);
-		var kitchen = home.kitchen = Scenes.Object("KitchenFoodManager").AddComponent<KitchenFoodManager>();
-		kitchen.tamagotchiAllFoodList = Scenes.Data<FoodData, FoodDetails>("Data/Foods", d => d.food);
-		kitchen.tamagotchiMyFoodList = new List<FridgeFood>();
-		kitchen.foodReferences = Scenes.Data<FoodData, KitchenFoodManager.FoodReference>("Data/Foods",
-			d => new KitchenFoodManager.FoodReference { identifier = d.food.foodIdentifier, foodImage = d.food.m_storeThumb });
+		home.kitchen = GameManagers();
 
 		home.apprentice = Apprentice();
 		var hud = Hud();
@@ -44,6 +38,22 @@ public static class MainRoomScene
 		home.apprentice.actionBar = Bar("ActionProgress", home.apprentice.transform, new Vector3(0, 2.5f, 0));
 		home.apprentice.attributeWarning = Warnings(home.apprentice.transform);
 		return home;
+	}
+
+	// The spells and the foods, kept across scenes under the GeneralManager (deleting the game destroys it).
+	static KitchenFoodManager GameManagers()
+	{
+		if (GeneralManager.instance != null)
+			return KitchenFoodManager.instance;
+		var general = Scenes.Object("GeneralManager").AddComponent<GeneralManager>();
+		var spells = Scenes.Object("SpellManager", general.transform).AddComponent<SpellManager>();
+		spells.spells = Scenes.Data<SpellData, SpellDetails>("Data/Spells", d => d.spell);
+		var kitchen = Scenes.Object("KitchenFoodManager", general.transform).AddComponent<KitchenFoodManager>();
+		kitchen.tamagotchiAllFoodList = Scenes.Data<FoodData, FoodDetails>("Data/Foods", d => d.food);
+		kitchen.tamagotchiMyFoodList = new List<FridgeFood>();
+		kitchen.foodReferences = Scenes.Data<FoodData, KitchenFoodManager.FoodReference>("Data/Foods",
+			d => new KitchenFoodManager.FoodReference { identifier = d.food.foodIdentifier, foodImage = d.food.m_storeThumb });
+		return kitchen;
 	}
 
 	// The managers that keep themselves across scenes; a scene reached from another finds them there.
