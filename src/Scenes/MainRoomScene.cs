@@ -6,6 +6,8 @@ public static class MainRoomScene
 	public static void Build()
 	{
 		var home = Home();
+		// The cushion in use on the sofa.
+		Scenes.Sprite("Cushion", null, "almofada").gameObject.AddComponent<ScenarioCustomItemBehaviour>();
 		// The doors out of the living room, to the garden and to the yard.
 		Scenes.SpriteButton("GardenDoor", null, home.actions, "MoveToGarden");
 		Scenes.SpriteButton("YardDoor", null, home.actions, "MoveToYard");
@@ -32,9 +34,11 @@ public static class MainRoomScene
 		Scenes.Object("NotificationHandler").AddComponent<NotificationHandler>();
 		home.kitchen = GameManagers();
 
-		home.apprentice = Apprentice();
+		var figure = UnityEngine.Headless.Engine.Prefab(() => CustomizationScene.Apprentice(null));
+		home.apprentice = Apprentice(figure);
 		var hud = Hud();
 		home.ui = Interface(hud, home.actions);
+		home.ui.inventoryScreen = Backpack(home.ui, figure);
 		home.apprentice.actionBar = Bar("ActionProgress", home.apprentice.transform, new Vector3(0, 2.5f, 0));
 		home.apprentice.attributeWarning = Warnings(home.apprentice.transform);
 		return home;
@@ -117,7 +121,7 @@ public static class MainRoomScene
 	}
 
 	// The apprentice: tapping it pokes it; its figure is the prefab it spawns.
-	static TamagotchiController Apprentice()
+	static TamagotchiController Apprentice(GameObject figure)
 	{
 		var g = Scenes.Object("Tamagotchi");
 		var apprentice = g.AddComponent<TamagotchiController>();
@@ -125,7 +129,7 @@ public static class MainRoomScene
 		var poke = g.AddComponent<SpriteButton>();
 		poke.targetObject = g;
 		poke.messageName = "Poke";
-		apprentice.femalePrefab = apprentice.malePrefab = UnityEngine.Headless.Engine.Prefab(() => CustomizationScene.Apprentice(null));
+		apprentice.femalePrefab = apprentice.malePrefab = figure;
 		apprentice.stageSize = Vector3.one;
 		apprentice.sleepPosition = Scenes.Object("SleepPosition", null, new Vector3(2, -1, 0)).transform;
 		apprentice.levelUpInfo = new List<LevelUpValues>();
@@ -226,7 +230,6 @@ public static class MainRoomScene
 		Scenes.Button("HelpButton", t, target, "HelpScreen");
 		ui.helpScreen = Scenes.Inactive(Scenes.Sprite("Help", t, "ajuda").gameObject);
 		Scenes.SpriteButton("Close", ui.helpScreen.transform, target, "DisableHelpScreen");
-		ui.inventoryScreen = Scenes.Inactive(Scenes.Object("Inventory", t));
 
 		ui.warningPopUp = Scenes.Prefab("WarningPopUp", g =>
 		{
@@ -284,6 +287,80 @@ public static class MainRoomScene
 		select.kitchenMaker = Marker(select.kitchenButton);
 		select.libraryMarker = Marker(select.libraryButton);
 		return ui;
+	}
+
+	// The backpack: pages of item slots in the catalogue's order, the buttons to the album, the store and the adventure,
+	// the dye screens with their preview of the apprentice, the door and the glow.
+	static GameObject Backpack(InterfaceController ui, GameObject figure)
+	{
+		var inventory = Scenes.Object("Inventory", ui.transform).AddComponent<Inventory>();
+		var t = inventory.transform;
+		var g = inventory.gameObject;
+		inventory.orderTypesTextContains = new[] { "wand", "pad", "hair_dye", "skin_dye", "shirt_dye", "restore", "xp_" };
+		inventory.itemReferences = Scenes.Data<ItemData, ItemRef>("Data/Items", d => d.item);
+		inventory.parentDisplays = Scenes.Object("Displays", t).transform;
+		for (int i = 1; i <= 6; i++)
+		{
+			var slot = Scenes.SpriteButton("Slot" + i, inventory.parentDisplays, g, "UseItem");
+			slot.sendGameObject = true;
+			var display = slot.gameObject.AddComponent<ItemDisplay>();
+			display.myRenderer = slot.GetComponent<SpriteRenderer>();
+			display.textDisplay = Scenes.Text("Quantity", slot.transform).gameObject;
+		}
+		inventory.nextButton = Scenes.SpriteButton("Next", t, g, "NextPage").gameObject;
+		inventory.prevButton = Scenes.SpriteButton("Previous", t, g, "PreviousPage").gameObject;
+		inventory.positionTamagotchiDisplay = Scenes.Object("Preview", t).transform;
+		inventory.prefabTamagotchiDisplay = figure.GetComponent<BodyPartsManager>();
+		Scenes.Set(inventory, "albumButton", Marked("AlbumButton", t, g, "OpenAlbum"));
+		Scenes.Set(inventory, "storeButton", Marked("StoreButton", t, g, "OpenStore"));
+		var adventure = Marked("AdventureButton", t, g, "OpenAdventure");
+		Scenes.Set(inventory, "adventureButton", adventure);
+		Scenes.Set(inventory, "inventoryGlow", Glow(t));
+		Scenes.Set(inventory, "adventureGlow", Glow(adventure.transform));
+		inventory.hairChange = Dye("HairChange", t, dye => dye.isHair = true);
+		inventory.skinChange = Dye("SkinChange", t, dye => dye.isSkin = true);
+		inventory.shirtChange = Dye("ShirtChange", t, dye => dye.isShirt = true);
+		inventory.inventoryDoor = Scenes.Sprite("Door", t, "porta_mochila").gameObject.AddComponent<Animator>();
+		inventory.inventoryTag = "inventario";
+		Scenes.Button("Close", t, ui.gameObject, "ToggleInventory");
+		return g;
+	}
+
+	// A button marked as new until what it opens has been opened once.
+	static NewButton Marked(string name, Transform parent, GameObject target, string message)
+	{
+		var button = Scenes.SpriteButton(name, parent, target, message).gameObject.AddComponent<NewButton>();
+		button.newSprite = Scenes.Sprite(name + "_novo");
+		button.oldSprite = Scenes.Sprite(name);
+		return button;
+	}
+
+	static ParticleIgniter Glow(Transform parent)
+	{
+		var glow = Scenes.Object("Glow", parent).AddComponent<ParticleIgniter>();
+		glow.gameObject.AddComponent<ParticleSystem>();
+		return glow;
+	}
+
+	// A dye's screen: the colour of a single-colour dye, or swatches to choose from for a multi-colour one.
+	static GameObject Dye(string name, Transform parent, System.Action<HairChanging> kind)
+	{
+		var dye = Scenes.Object(name, parent).AddComponent<HairChanging>();
+		kind(dye);
+		dye.bgNormal = Scenes.Sprite("Background", dye.transform, "fundo_tinta").gameObject;
+		dye.bgMulticolor = Scenes.Sprite("MulticolorBackground", dye.transform, "fundo_tinta_arco_iris").gameObject;
+		dye.uniqueColorSprite = Scenes.Object("Color", dye.transform).AddComponent<tk2dSprite>();
+		dye.ref_popup_YesNo_position = Scenes.Object("PopupPosition", dye.transform).transform;
+		var buttons = Scenes.Object("Buttons", dye.transform);
+		var colors = new[] { new Color(1f, 0.55f, 0.1f), new Color(0.2f, 0.4f, 1f), new Color(0.85f, 0.1f, 0.1f), new Color(0.2f, 0.7f, 0.3f), new Color(0.6f, 0.2f, 0.7f) };
+		for (int i = 0; i < colors.Length; i++)
+		{
+			var swatch = Scenes.Button("Color" + i, buttons.transform, null, "SetColor");
+			swatch.sendSelf = true;
+			swatch.gameObject.AddComponent<tk2dSprite>().color = colors[i];
+		}
+		Scenes.Button("Cancel", dye.transform, dye.gameObject, "ClosePopupsAndCancelChanging");
+		return Scenes.Inactive(dye.gameObject);
 	}
 
 	static GameObject Marker(SpriteButton button)

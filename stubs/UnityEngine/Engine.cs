@@ -366,6 +366,8 @@ namespace UnityEngine.Headless
 			var type = value.GetType();
 			if (value is Material material) return new Material(material);
 			if (value is Object) return value;
+			// A listener set on a prefab, such as a button's onClick, calls the clone's component, as Unity's persistent listeners do.
+			if (value is Delegate call && call.Target != null && map.TryGetValue(call.Target, out mapped)) return Delegate.CreateDelegate(type, mapped, call.Method);
 			if (type.IsPrimitive || type.IsEnum || value is string || value is Delegate || type.IsValueType && !HasReferences(type)) return value;
 			if (value is Array array)
 			{
@@ -393,8 +395,9 @@ namespace UnityEngine.Headless
 			{
 				var copy = type.IsValueType ? value : Activator.CreateInstance(type, true);
 				if (!type.IsValueType) map[value] = copy;
-				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					f.SetValue(copy, CloneValue(f.GetValue(value), map));
+				for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(copy, CloneValue(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
