@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class MainRoomScene
@@ -259,7 +260,7 @@ public static class MainRoomScene
 			Scenes.SpriteButton("Close", g.transform, null, "Close");
 		});
 
-		ui.gameSelectScreen = ActionMenu("GameSelect", false);
+		ui.gameSelectScreen = ActionMenu("GameSelect", false, MinigamePicker);
 		ui.roomActionScreen = ActionMenu("RoomActions", true);
 		ui.bathroomActionScreen = ActionMenu("BathroomActions", true);
 		ui.gardenActionScreen = ActionMenu("GardenActions", true);
@@ -361,6 +362,34 @@ public static class MainRoomScene
 		}
 		Scenes.Button("Cancel", dye.transform, dye.gameObject, "ClosePopupsAndCancelChanging");
 		return Scenes.Inactive(dye.gameObject);
+	}
+
+	// The minigame picker: two cards a page, each locked below its level, each starting its game through the
+	// GameActionsController with the game's action.
+	static void MinigamePicker(GameObject menu)
+	{
+		var picker = Scenes.Object("Minigames", menu.transform).AddComponent<YardMinigameButtonManager>();
+		picker.firstDisplayPos = Scenes.Object("FirstPosition", picker.transform, new Vector3(-1.5f, 0, 0)).transform;
+		picker.secondDisplayPos = Scenes.Object("SecondPosition", picker.transform, new Vector3(1.5f, 0, 0)).transform;
+		picker.previousButton = Scenes.Button("Previous", picker.transform, picker.gameObject, "Previous").gameObject;
+		picker.nextButton = Scenes.Button("Next", picker.transform, picker.gameObject, "Next").gameObject;
+		var buttons = menu.GetComponent<ScreenButtons>();
+		var games = new[] { ("BroomCard", ExecutableActions.BROOMGAME, "BroomGame"), ("HoppingCard", ExecutableActions.HOPPINGGAME, "HoppingGame"),
+			("JoKenSpellCard", ExecutableActions.JOKENPOGAME, "JoKenPoGame"), ("SpellMemoryCard", ExecutableActions.SPELLMEMORYGAME, "SpellMemoryGame"),
+			("WhackamouseCard", ExecutableActions.WHACKAMOUSEGAME, "WhackamouseGame"), ("SpellReflectionCard", ExecutableActions.SPELLREFLECTIONGAME, "SpellReflectionGame") };
+		foreach (var (name, action, message) in games)
+		{
+			var card = Scenes.Button(name, picker.transform, null, message);
+			card.sendAction = true;
+			card.actionToExecute = action;
+			var required = Resources.LoadAll<ActionData>("Data/Actions/Yard").First(a => a.action.action == action).action.attributesRequired;
+			var lockOverlay = Scenes.Sprite("Lock", card.transform, "cadeado").gameObject.AddComponent<BlockMinigamesBehaviour>();
+			lockOverlay.levelRequired = (int)required.level;
+			lockOverlay.textLevel = Scenes.Text("Level", lockOverlay.transform);
+			card.transform.localPosition = new Vector3(0, 0, 3);
+			picker.minigames.Add(card.gameObject);
+			buttons.myButtons.Add(card.gameObject);
+		}
 	}
 
 	static GameObject Marker(SpriteButton button)

@@ -53,6 +53,7 @@ public class BroomGameHudController : MonoBehaviour
 
         if (TutorialMasterManager.IsEnded) AnalyticsController.static_LogEvent("/sala/voo-de-vassoura/fim/sair", "botao");
         else AnalyticsController.static_LogEvent("/tutorial/voo-de-vassoura/fim/sair", "botao");
+        Time.timeScale = 1;
 
         TransitionManager.instance.TransitionIn("MainRoom");
     }

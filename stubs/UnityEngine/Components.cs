@@ -193,12 +193,17 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float mass = 1f, drag;
 		public bool useGravity = true, isKinematic;
+		bool sleeping;
+		/// <summary>A body at rest, on what a contact stopped it on, stays until a force moves it.</summary>
+		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
+		public void WakeUp() { sleeping = false; }
+		public bool IsSleeping() { return sleeping; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force / mass * Time.fixedDeltaTime; }
+		public void AddForce(Vector3 force, ForceMode mode) { sleeping = false; velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force / mass * Time.fixedDeltaTime; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void Step(float dt)
 		{
-			if (isKinematic) return;
+			if (isKinematic || sleeping) return;
 			if (useGravity) velocity += Physics2D.gravity3 * dt;
 			transform.position += velocity * dt;
 		}

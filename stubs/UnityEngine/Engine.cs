@@ -575,6 +575,9 @@ namespace UnityEngine.Headless
 			var c2 = other.GetComponent<Collider2D>();
 			if (c3 != null) Send(self, "OnTriggerEnter", c3, true, SendMessageOptions.DontRequireReceiver);
 			if (c2 != null) Send(self, "OnTriggerEnter2D", c2, true, SendMessageOptions.DontRequireReceiver);
+			// A collision stops the body that runs into a solid collider, as a physics engine would.
+			var body = self.GetComponent<Rigidbody>();
+			if (body != null && c3 != null && !c3.isTrigger) body.Sleep();
 			Send(self, "OnCollisionEnter", new Collision(other), true, SendMessageOptions.DontRequireReceiver);
 			Send(self, "OnCollisionEnter2D", new Collision2D(other), true, SendMessageOptions.DontRequireReceiver);
 		}
