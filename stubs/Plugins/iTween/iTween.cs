@@ -36,17 +36,23 @@ public class iTween : MonoBehaviour
 	{
 		var lower = new Hashtable();
 		foreach (DictionaryEntry e in args) lower[e.Key.ToString().ToLowerInvariant()] = e.Value;
-		foreach (var old in target.GetComponents<iTween>().Where(t => t.kind == kind)) DestroyImmediate(old);
 		var tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.args = lower;
 		tween.duration = lower.ContainsKey("time") ? System.Convert.ToSingle(lower["time"]) : 1f;
 		tween.delay = lower.ContainsKey("delay") ? System.Convert.ToSingle(lower["delay"]) : 0f;
 		tween.loop = lower.ContainsKey("looptype") ? (LoopType)lower["looptype"] : LoopType.none;
-		tween.Begin();
+		if (tween.delay <= 0) tween.Begin();
 	}
 
+	// A tween that starts stops the tweens of its kind already running on its object, and starts from where it is.
 	void Begin()
+	{
+		foreach (var old in GetComponents<iTween>().Where(t => t != this && t.kind == kind)) DestroyImmediate(old);
+		From();
+	}
+
+	void From()
 	{
 		var t = transform;
 		switch (kind)
@@ -76,7 +82,7 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		if (delay > 0) { delay -= Time.deltaTime; return; }
+		if (delay > 0) { delay -= Time.deltaTime; if (delay <= 0) Begin(); return; }
 		elapsed += Time.deltaTime;
 		float p = duration <= 0 ? 1f : Mathf.Clamp01(elapsed / duration);
 		Apply(p);

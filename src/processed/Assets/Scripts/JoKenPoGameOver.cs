@@ -1,6 +1,9 @@
+using System.Collections;
 using UnityEngine;
 
 public class JoKenPoGameOver: MonoBehaviour {
+    public SpriteRenderer flashEffect;
+
     public TextMesh scoreDisplay;
     public TextMesh coinDisplay;
     public float coinsPerPoint = 0.5f;
@@ -41,5 +44,10 @@ public class JoKenPoGameOver: MonoBehaviour {
         this.StartCoroutine(ScreenshotManager.Save("screenshot_name", "album_name"));
         this.StopCoroutine("FlashEffect");
         this.StartCoroutine("FlashEffect");
+    }
+
+    IEnumerator FlashEffect()
+    {
+        return ScreenFlash.Flash(flashEffect);
     }
 }

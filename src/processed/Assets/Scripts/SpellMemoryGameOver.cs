@@ -1,6 +1,9 @@
+using System.Collections;
 using UnityEngine;
 
 public class SpellMemoryGameOver: MonoBehaviour {
+    public SpriteRenderer flashEffect;
+
     public TextMesh score;
     public TextMesh coinScore;
 
@@ -36,5 +39,10 @@ public class SpellMemoryGameOver: MonoBehaviour {
         this.StartCoroutine(ScreenshotManager.Save("screenshot_name", "album_name"));
         this.StopCoroutine("FlashEffect");
         this.StartCoroutine("FlashEffect");
+    }
+
+    IEnumerator FlashEffect()
+    {
+        return ScreenFlash.Flash(flashEffect);
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections;
 using UnityEngine;
 
 public class WhackamouseGameover : MonoBehaviour {
+	public SpriteRenderer flashEffect;
+
 	
 	public TextMesh score;
 	public TextMesh coins;
@@ -38,5 +41,10 @@ public class WhackamouseGameover : MonoBehaviour {
 		StartCoroutine(ScreenshotManager.Save("screenshot_name", "album_name", false));		
 		StopCoroutine("FlashEffect");
 		StartCoroutine("FlashEffect");
+	}
+
+	IEnumerator FlashEffect()
+	{
+		return ScreenFlash.Flash(flashEffect);
 	}
 }
