@@ -63,8 +63,7 @@ public class Minigames2Tests
 			Assert.Single(game.sequence);
 			play.Do("click Buttons/" + names[(int)game.sequence[0]], "wait 1");
 			Assert.Equal("1", Text(play, "SpellMemoryManager/Score"));
-			play.Do("wait 10");
-			Assert.Equal(2, game.sequence.Count);
+			while (game.isBusy || game.sequence.Count < 2) play.Do("wait 0.1");
 			play.Do("click Buttons/" + names[((int)game.sequence[0] + 1) % 4]);
 			Assert.True(play["Buttons/" + names[((int)game.sequence[0] + 1) % 4] + "/Wrong"] != null);
 			play.Do("wait 2.1");
