@@ -35,7 +35,7 @@ public class AlbumFileManager : MonoBehaviour {
         yield return new WaitForSeconds(1f);
 
         DirectoryInfo folder = new DirectoryInfo(myPath);
-        FileInfo[] files = folder.GetFiles();
+        FileInfo[] files = folder.Exists ? folder.GetFiles() : new FileInfo[0];
         for (int i = 0; i < files.Length; i++)
         {
             if (files[i].Name.StartsWith("screenshot"))
