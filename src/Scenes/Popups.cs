@@ -15,6 +15,37 @@ public static class Popups
 			PopupDatabase database = null;
 			Engine.RegisterResource(path, () => database ?? (database = Database(path)));
 		}
+		// The adventure's popups (the Popup factory): the battle's announce, a prize found or none, the battle's prize.
+		foreach (var name in new[] { "AdventureBattle", "AdventureItem", "AdventureNoItem", "AdventureBattleItem" })
+		{
+			var popupName = name;
+			GameObject prefab = null;
+			Engine.RegisterResource("Popups/" + popupName, () => prefab ?? (prefab = Adventure(popupName)));
+		}
+		GameObject apprentice = null;
+		Engine.RegisterResource("Apprentice", () => apprentice ?? (apprentice = Engine.Prefab(() => CustomizationScene.Apprentice(null))));
+	}
+
+	static GameObject Adventure(string name)
+	{
+		GameObject prefab = null;
+		Prefab(name, (g, canvas) =>
+		{
+			prefab = g;
+			var popup = Confirm(g, canvas);
+			popup.textMessage.text = name == "AdventureNoItem" ? "Não tinha nada aqui..." : "";
+			Scenes.Sprite("Item", canvas, "premio");
+			Scenes.Object("ItemAnimation", canvas).AddComponent<Animation>();
+			if (name == "AdventureBattle")
+			{
+				Scenes.Set(popup, "autoClose", true);
+				Scenes.Set(popup, "waitToAutoClose", 1.5f);
+			}
+			else
+				Button("OkButton", canvas, popup.Confirm);
+			return popup;
+		});
+		return prefab;
 	}
 
 	static PopupDatabase Database(string name)

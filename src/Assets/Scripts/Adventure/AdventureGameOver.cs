@@ -87,7 +87,7 @@ public class AdventureGameOver : MonoBehaviour
 
         for (int i = 0; i < battleWeights.Count; i++)
         {
-            if (randomValue <= battleWeights[i].chanceRange)
+            if (randomValue < battleWeights[i].chanceRange)
             {
                 battlePrize = battleWeights[i].item;
                 break;

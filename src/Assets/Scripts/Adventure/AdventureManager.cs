@@ -419,7 +419,7 @@ public class AdventureManager : MonoBehaviour
 
         for (int i = 0; i < weightedAdventure.Count; i++)
         {
-            if (randomValue <= weightedAdventure[i].chanceRange)
+            if (randomValue < weightedAdventure[i].chanceRange)
             {
                 pi = weightedAdventure[i].item;
                 break;

@@ -21,6 +21,8 @@ namespace States
 
 		public static Gender GetGender()
 		{
+			if (!MemoryCard.IsLoaded)
+				MemoryCard.Load();
 			return MemoryCard.GetCustomization().isMale ? Gender.MALE : Gender.FEMALE;
 		}
 
