@@ -354,6 +354,8 @@ namespace UnityEngine.Headless
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.DeclaringType == typeof(Component) || f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(Transform)) continue;
+					// As Unity's Instantiate, a script's clone gets its serialized fields; the engine's own components keep all their state.
+					if (t.Assembly != typeof(Object).Assembly && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, CloneValue(f.GetValue(from), map));
 				}
 		}

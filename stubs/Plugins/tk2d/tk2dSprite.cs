@@ -32,7 +32,7 @@ public class tk2dBaseSprite : MonoBehaviour, IDescribed
 {
 	public tk2dSpriteCollectionData collection;
 	public int spriteId;
-	Color spriteColor = Color.white;
+	[SerializeField] Color spriteColor = Color.white;
 	bool fading;
 	public Vector3 scale = Vector3.one;
 	/// <summary>The sprite's colour; a fade that ends, fully shown or fully hidden, goes to the log.</summary>

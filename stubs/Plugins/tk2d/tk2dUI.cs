@@ -44,7 +44,7 @@ public class tk2dClippedSprite : tk2dBaseSprite
 public class tk2dUIProgressBar : MonoBehaviour, IDescribed
 {
 	public tk2dClippedSprite clippedSpriteBar;
-	float value;
+	[SerializeField] float value;
 	public float Value
 	{
 		get { return value; }
@@ -57,7 +57,7 @@ public class tk2dUIProgressBar : MonoBehaviour, IDescribed
 public class tk2dUIScrollbar : MonoBehaviour, IDescribed, ITypable
 {
 	public void Type(string typed) { Value = float.Parse(typed, System.Globalization.CultureInfo.InvariantCulture); }
-	float value;
+	[SerializeField] float value;
 	public float Value { get { return value; } set { this.value = Mathf.Clamp01(value); } }
 	public void SetScrollPercentWithoutEvent(float percent) { value = Mathf.Clamp01(percent); }
 	public string Describe() { return "scrollbar " + value.ToString("0.00"); }
@@ -68,7 +68,7 @@ public class tk2dUITextInput : MonoBehaviour, ITypable, IDescribed
 {
 	public int maxCharacterLength = 30;
 	public bool isSelected;
-	string text = "";
+	[SerializeField] string text = "";
 	public string Text { get { return text; } set { text = value.Length > maxCharacterLength ? value.Substring(0, maxCharacterLength) : value; } }
 	public void Type(string typed) { isSelected = true; Text = typed; }
 	public string Describe() { return "input \"" + text + "\""; }
