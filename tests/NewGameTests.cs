@@ -91,7 +91,7 @@ public class NewGameTests
 				play.Do("click PlayButton", "wait 3");
 				Assert.InRange(GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown, 45f, 49.5f);
 				Assert.Equal(Resources.LoadAll<SpellData>("Data/Spells").Length - 2, SpellManager.instance.spells.Count);
-				Assert.All(SpellManager.instance.spells, s => Assert.False(s.enabled));
+				Assert.All(SpellManager.instance.spells, s => Assert.Equal(s.spellIndentifier == Spell.TRANSFORMHUMAN, s.enabled));
 				Assert.Equal(MemoryCard.GetYardActions().Count, Resources.LoadAll<ActionData>("Data/Actions/Yard").Length);
 			}
 		}

@@ -14,7 +14,7 @@ public static class KitchenScene
 		{
 			g.AddComponent<SpriteRenderer>().sprite = Scenes.Sprite("geladeira_aberta");
 			var fridge = g.AddComponent<FridgeScreen>();
-			var food = Scenes.SpriteButton("Food", g.transform, null, "Feed");
+			var food = Tutorial.Trigger(Scenes.SpriteButton("Food", g.transform, null, "Feed"), "food");
 			Scenes.Text("Quantity", food.transform);
 			fridge.foodButtonPrefab = food.gameObject;
 			fridge.buttonsStartPosition = Scenes.Object("FoodsStart", g.transform, new Vector3(-1, 0, 0)).transform;

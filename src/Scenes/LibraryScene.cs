@@ -12,6 +12,10 @@ public static class LibraryScene
 		leocadia.AddComponent<MakeSleepLeocadia>();
 		Scenes.SpriteButton("Poke", leocadia.transform, leocadia, "Poke");
 		home.ui.studySpellsScreen = SpellBook();
+		// The spider over the shelves, bobbing when tapped.
+		var spider = Scenes.Button("Spider", null, null, "MoveSpider").gameObject.AddComponent<SpiderBehaviour>();
+		spider.GetComponent<tk2dButton>().targetObject = spider.gameObject;
+		spider.spider = Scenes.Sprite("Thread", spider.transform, "aranha").gameObject;
 	}
 
 	// The spell book: a page of spells by required level, with the chosen one's title, description and level, and the
@@ -22,7 +26,7 @@ public static class LibraryScene
 		{
 			var t = g.transform;
 			var book = g.AddComponent<SpellsInterface>();
-			var button = Scenes.Button("SpellButton", t, null, "ShowSpellInfo");
+			var button = Tutorial.Trigger(Scenes.Button("SpellButton", t, null, "ShowSpellInfo"), "spell");
 			Scenes.Text("Label", button.transform);
 			Scenes.Sprite("jewel", button.transform, "joia_apagada");
 			Scenes.Inactive(Scenes.Sprite("arrow", button.transform, "seta").gameObject);
@@ -33,7 +37,7 @@ public static class LibraryScene
 			book.hiddenSpells = 0;
 			book.enabledJewel = Scenes.Sprite("joia_acesa");
 			book.disabledJewel = Scenes.Sprite("joia_apagada");
-			book.studyButton = Scenes.Button("Study", t, g, "StudySpell");
+			book.studyButton = Tutorial.Trigger(Scenes.Button("Study", t, g, "StudySpell"), "study");
 			book.useSpellButton = Scenes.Button("Use", t, null, "SetBookSpell");
 			book.nextButton = Scenes.SpriteButton("Next", t, g, "Next");
 			book.previousButton = Scenes.SpriteButton("Previous", t, g, "Previous");

@@ -7,11 +7,27 @@ public static class MainRoomScene
 	public static void Build()
 	{
 		var home = Home();
+		// The props that play their animation when tapped; the candle is out in the sleep window.
+		Prop("relogio", "relogio_tique", true);
+		Prop("saco_moedas", "moedas_brilho", true);
+		Prop("candle", "vela_chama", false);
 		// The cushion in use on the sofa.
 		Scenes.Sprite("Cushion", null, "almofada").gameObject.AddComponent<ScenarioCustomItemBehaviour>();
 		// The doors out of the living room, to the garden and to the yard.
 		Scenes.SpriteButton("GardenDoor", null, home.actions, "MoveToGarden");
 		Scenes.SpriteButton("YardDoor", null, home.actions, "MoveToYard");
+	}
+
+	static void Prop(string name, string clip, bool atNight)
+	{
+		var prop = Scenes.Button(name, null, null, "PlayAnim");
+		prop.targetObject = prop.gameObject;
+		prop.gameObject.AddComponent<tk2dSprite>().collection = tk2dSpriteCollectionData.Blank(name, "vela_off011");
+		prop.gameObject.AddComponent<tk2dSpriteAnimator>();
+		var caller = prop.gameObject.AddComponent<Tk2dAnimCaller>();
+		caller.animToCall = clip;
+		caller.animationTime = 1f;
+		caller.activableInNightTime = atNight;
 	}
 
 	/// <summary>What every room of the house has: the managers kept across scenes, the apprentice, the HUD with its
@@ -70,7 +86,7 @@ public static class MainRoomScene
 			effects.fog = Scenes.Inactive(Scenes.Sprite("Fog", effects.transform, "nevoa").gameObject);
 		}
 		if (Object.FindObjectOfType<TutorialMasterManager>() == null)
-			Scenes.Object("TutorialMasterManager").AddComponent<TutorialMasterManager>();
+			Tutorial.Manager();
 		if (SpellSceneSetter.instance == null)
 			Scenes.Object("SpellSceneSetter").AddComponent<SpellSceneSetter>();
 		if (InterfaceButtonManager.instance == null)
@@ -197,7 +213,7 @@ public static class MainRoomScene
 		Scenes.Set(hud, "sleepingParticleEffect", Scenes.Inactive(Scenes.Object("SleepingParticles", t)));
 		hud.actionBar = Scenes.Object("ActionBar", t, new Vector3(0, -6, 0));
 		hud.finalPosition = Scenes.Object("ActionBarUp", t, new Vector3(0, -3, 0)).transform;
-		Scenes.Button("ActionButton", t, hud.gameObject, "ToggleActionBar");
+		Tutorial.Trigger(Scenes.Button("ActionButton", t, hud.gameObject, "ToggleActionBar"), "action_bar");
 		hud.bottleBalloonPrefab = Scenes.Prefab("BottleBalloon", g => { g.AddComponent<SpriteRenderer>(); Scenes.Text("Text", g.transform); });
 		hud.textEffectPrefab = Scenes.Prefab("TextEffect", g =>
 		{
@@ -222,12 +238,12 @@ public static class MainRoomScene
 		ui.arrow = hud.actionBar;
 		ui.flashEffect = Scenes.Sprite("Flash", t, "branco");
 		ui.flashEffect.color = new Color(1, 1, 1, 0);
-		var inventoryButton = Scenes.Button("InventoryButton", t, target, "ToggleInventory").gameObject.AddComponent<NewButton>();
+		var inventoryButton = Tutorial.Trigger(Scenes.Button("InventoryButton", t, target, "ToggleInventory"), "inventory").gameObject.AddComponent<NewButton>();
 		inventoryButton.newSprite = Scenes.Sprite("mochila_nova");
 		inventoryButton.oldSprite = Scenes.Sprite("mochila");
 		Scenes.Set(ui, "inventoryButton", inventoryButton);
 		Scenes.Button("ConfigButton", t, target, "Configurations");
-		Scenes.Button("CameraButton", t, target, "Screenshot");
+		Tutorial.Trigger(Scenes.Button("CameraButton", t, target, "Screenshot"), "camera");
 		Scenes.Button("HelpButton", t, target, "HelpScreen");
 		ui.helpScreen = Scenes.Inactive(Scenes.Sprite("Help", t, "ajuda").gameObject);
 		Scenes.SpriteButton("Close", ui.helpScreen.transform, target, "DisableHelpScreen");
@@ -266,22 +282,22 @@ public static class MainRoomScene
 		ui.gardenActionScreen = ActionMenu("GardenActions", true);
 		ui.storeActionScreen = ActionMenu("StoreActions", false);
 		ui.kitchenActionScreen = ActionMenu("KitchenActions", false, s =>
-			s.GetComponent<ScreenButtons>().freezerButton = Scenes.Button("Fridge", s.transform, null, "Frezeer"));
+			s.GetComponent<ScreenButtons>().freezerButton = Tutorial.Trigger(Scenes.Button("Fridge", s.transform, null, "Frezeer"), "fridge"));
 		ui.libraryActionScreen = ActionMenu("LibraryActions", false, s =>
-			Scenes.Button("Book", s.transform, null, "LearnSpellScreen").gameObject.AddComponent<SetTargetAsInterfaceController>());
+			Tutorial.Trigger(Scenes.Button("Book", s.transform, null, "LearnSpellScreen"), "book").gameObject.AddComponent<SetTargetAsInterfaceController>());
 
 		var select = Scenes.Object("SceneSelect", t, new Vector3(0, -5, 0)).AddComponent<SceneSelectScroll>();
 		ui.sceneSelect = select.gameObject;
-		Scenes.Button("Places", t, select.gameObject, "Animate");
+		Tutorial.Trigger(Scenes.Button("Places", t, select.gameObject, "Animate"), "places");
 		select.initialPos = Scenes.Object("Down", t, new Vector3(0, -5, 0)).transform;
 		select.finalPos = Scenes.Object("Up", t, new Vector3(0, -3, 0)).transform;
 		select.initialPosWithActionBarToggled = Scenes.Object("DownOverActions", t, new Vector3(0, -4, 0)).transform;
 		select.finalPosWithActionBarToggled = Scenes.Object("UpOverActions", t, new Vector3(0, -2, 0)).transform;
 		select.mainRoomButton = Scenes.SpriteButton("MainRoomButton", select.transform, actions, "MoveToMainRoom");
-		select.roomButton = Scenes.SpriteButton("RoomButton", select.transform, actions, "MoveToRoom");
-		select.bathroomButton = Scenes.SpriteButton("BathroomButton", select.transform, actions, "MoveToBathroom");
-		select.kitchenButton = Scenes.SpriteButton("KitchenButton", select.transform, actions, "MoveToKitchen");
-		select.libraryButton = Scenes.SpriteButton("LibraryButton", select.transform, actions, "MoveToLibrary");
+		select.roomButton = Tutorial.Trigger(Scenes.SpriteButton("RoomButton", select.transform, actions, "MoveToRoom"), "room");
+		select.bathroomButton = Tutorial.Trigger(Scenes.SpriteButton("BathroomButton", select.transform, actions, "MoveToBathroom"), "bathroom");
+		select.kitchenButton = Tutorial.Trigger(Scenes.SpriteButton("KitchenButton", select.transform, actions, "MoveToKitchen"), "kitchen");
+		select.libraryButton = Tutorial.Trigger(Scenes.SpriteButton("LibraryButton", select.transform, actions, "MoveToLibrary"), "library");
 		select.mainRoomMaker = Marker(select.mainRoomButton);
 		select.roomMaker = Marker(select.roomButton);
 		select.bathroomMaker = Marker(select.bathroomButton);
@@ -312,8 +328,8 @@ public static class MainRoomScene
 		inventory.prevButton = Scenes.SpriteButton("Previous", t, g, "PreviousPage").gameObject;
 		inventory.positionTamagotchiDisplay = Scenes.Object("Preview", t).transform;
 		inventory.prefabTamagotchiDisplay = figure.GetComponent<BodyPartsManager>();
-		Scenes.Set(inventory, "albumButton", Marked("AlbumButton", t, g, "OpenAlbum"));
-		Scenes.Set(inventory, "storeButton", Marked("StoreButton", t, g, "OpenStore"));
+		Scenes.Set(inventory, "albumButton", Tutorial.Trigger(Marked("AlbumButton", t, g, "OpenAlbum").GetComponent<SpriteButton>(), "album").GetComponent<NewButton>());
+		Scenes.Set(inventory, "storeButton", Tutorial.Trigger(Marked("StoreButton", t, g, "OpenStore").GetComponent<SpriteButton>(), "store").GetComponent<NewButton>());
 		var adventure = Marked("AdventureButton", t, g, "OpenAdventure");
 		Scenes.Set(inventory, "adventureButton", adventure);
 		Scenes.Set(inventory, "inventoryGlow", Glow(t));
@@ -380,6 +396,8 @@ public static class MainRoomScene
 		foreach (var (name, action, message) in games)
 		{
 			var card = Scenes.Button(name, picker.transform, null, message);
+			if (action == ExecutableActions.BROOMGAME)
+				Tutorial.Trigger(card, "broom");
 			card.sendAction = true;
 			card.actionToExecute = action;
 			var required = Resources.LoadAll<ActionData>("Data/Actions/Yard").First(a => a.action.action == action).action.attributesRequired;
@@ -408,12 +426,12 @@ public static class MainRoomScene
 			buttons.maxCols = 3;
 			buttons.widthOffset = 0.2f;
 			buttons.buttonsStartPosition = s.transform;
-			buttons.buttonPrefab = ActionButton("ActionButton", s.transform, "SimpleAction");
+			buttons.buttonPrefab = Tutorial.Trigger(ActionButton("ActionButton", s.transform, "SimpleAction").GetComponent<tk2dButton>(), "action").gameObject;
 			if (!createButtons)
 				buttons.buttonPrefab.SetActive(false);
 			Scenes.Button("Close", s.transform, null, "Close");
 			var spells = Scenes.Object("Spells", s.transform, new Vector3(0, 1.5f, 0)).AddComponent<SpellUseScreen>();
-			spells.buttonPrefab = ActionButton("SpellButton", spells.transform, "SetSpell");
+			spells.buttonPrefab = Tutorial.Trigger(ActionButton("SpellButton", spells.transform, "SetSpell").GetComponent<tk2dButton>(), "cast").gameObject;
 			spells.buttonsStartPosition = spells.transform;
 			spells.maxCols = 4;
 			spells.widthOffset = 0.2f;

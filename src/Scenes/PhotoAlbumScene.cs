@@ -23,6 +23,6 @@ public static class PhotoAlbumScene
 		album.nextButton = Scenes.SpriteButton("Next", album.transform, album.gameObject, "Next").gameObject;
 		album.previousButton = Scenes.SpriteButton("Previous", album.transform, album.gameObject, "Previous").gameObject;
 		album.emptyAlbum = Scenes.Inactive(Scenes.Text("Empty", album.transform, "Nenhuma foto ainda. Use a câmera para tirar fotos!").gameObject);
-		Scenes.SpriteButton("Back", album.transform, album.gameObject, "Back");
+		Tutorial.Trigger(Scenes.SpriteButton("Back", album.transform, album.gameObject, "Back"), "back");
 	}
 }

@@ -19,8 +19,11 @@ public static class StoreScene
 		home.ui.storeFoodScreen = foods.gameObject;
 		home.ui.storeInventoryScreen = items.gameObject;
 		Scenes.Button("FoodShelf", null, home.ui.gameObject, "ToggleFoodStore");
-		Scenes.Button("ItemShelf", null, home.ui.gameObject, "ToggleInventoryStore");
-		Scenes.Button("Back", null, home.ui.gameObject, "GoBack");
+		Tutorial.Trigger(Scenes.Button("ItemShelf", null, home.ui.gameObject, "ToggleInventoryStore"), "items");
+		Tutorial.Trigger(Scenes.Button("Back", null, home.ui.gameObject, "GoBack"), "back");
+		var next = items.gameObject.AddComponent<TutorialCanvas>();
+		next.codeID = "store_next";
+		items.button_nextPage.onClick.AddListener(next.OnClick);
 	}
 
 	// A store screen: pages of four items, each with its thumb and its cost in bronze, silver or gold coins.
