@@ -26,25 +26,7 @@ public class BroomGameHudController : MonoBehaviour
 
     IEnumerator FlashEffect()
     {
-        float alpha = 0;
-        float flashSpeed = .14f;
-        flashEffect.color = new Color(1, 1, 1, 0);
-        while (alpha < 1)
-        {
-            yield return new WaitForEndOfFrame();
-            alpha += flashSpeed;
-
-            flashEffect.color = new Color(1, 1, 1, alpha);
-        }
-        alpha = 1;
-
-        while (alpha > 0)
-        {
-            yield return new WaitForEndOfFrame();
-            alpha -= flashSpeed;
-
-            flashEffect.color = new Color(1, 1, 1, alpha);
-        }
+        return ScreenFlash.Flash(flashEffect);
     }
 
     public void Exit()

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-// The white flash of a screenshot on a minigame's game-over screen, as BroomGameHudController's FlashEffect does it.
+// The white flash of a screenshot on a minigame's game-over screen (the broom game's and the others' FlashEffect).
 public static class ScreenFlash
 {
 	public static IEnumerator Flash(SpriteRenderer flashEffect)
