@@ -56,8 +56,9 @@ public class Minigames2Tests
 		{
 			var game = play["SpellMemoryManager"].GetComponent<SpellMemoryManager>();
 			var names = new[] { "Up", "Down", "Left", "Right" };
-			play.Do("wait 1");
+			play.Do("wait 1", "click Buttons/Left");
 			Assert.Null(play["Tamagotchi"]);
+			Assert.Equal(("0", 0), (Text(play, "SpellMemoryManager/Score"), game.sequence.Count));
 			play.Do("click TutorialOff", "wait 8");
 			Assert.True(play["Tamagotchi"] != null);
 			Assert.Single(game.sequence);

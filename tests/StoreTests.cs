@@ -30,6 +30,8 @@ public class StoreTests
 			Assert.Equal(ErrorCode.NONE, store.CanBuyItem(0, 5));
 			play.Do("click StoreFood/Close");
 			Assert.Contains("BuyAny", play["Seller"].GetComponent<Animator>().triggers);
+			play.Do("click FoodShelf");
+			Assert.True(play["StoreFood"] != null);
 		}
 	}
 
@@ -38,7 +40,7 @@ public class StoreTests
 	{
 		using (var play = Play.SavedGame("Store"))
 		{
-			play.Do("wait 1", "click ItemShelf");
+			play.Do("wait 1", "click ItemShelf", "click StoreItems/Close", "click ItemShelf");
 			Assert.Equal(new[] { "3", "3", "3", "1" }, Enumerable.Range(1, 4).Select(i => play[Item("StoreItems", 1, i) + "/Cost"].GetComponent<Text>().text));
 			Assert.True(play[Item("StoreItems", 1, 1) + "/Silver"].activeSelf);
 			play.Do("click " + Item("StoreItems", 1, 1));

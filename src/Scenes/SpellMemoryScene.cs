@@ -34,6 +34,8 @@ public static class SpellMemoryScene
 			feedback.wrong = Scenes.Inactive(Scenes.Sprite("Wrong", button.transform, "errado").gameObject);
 			game.allButtons.Add(button.gameObject);
 		}
+		// Greyed and disabled, as between rounds, until the first sequence is shown.
+		game.isBusy = true;
 		game.tutorial = Scenes.Text("Tutorial", null, "Repita os feitiços do aprendiz na mesma ordem!").gameObject;
 		Scenes.SpriteButton("TutorialOff", game.tutorial.transform, g, "TutorialOff");
 		Scenes.SpriteButton("ExitButton", null, g, "Exit");

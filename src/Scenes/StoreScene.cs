@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class StoreScene
@@ -9,10 +10,10 @@ public static class StoreScene
 		var home = MainRoomScene.Home();
 		var seller = Scenes.Sprite("Seller", null, "vendedor").gameObject.AddComponent<CharacterSellerBehaviour>();
 		seller.anim = seller.gameObject.AddComponent<Animator>();
-		var foods = Store("StoreFood", StoreController.StoreType.FOOD, seller, "comidas");
+		var foods = Store("StoreFood", StoreController.StoreType.FOOD, seller, "comidas", () => home.ui.storeFoodEnabled = false);
 		foods.foodStoreItem = home.kitchen.tamagotchiAllFoodList.Select(f => f.foodIdentifier).ToArray();
 		// The items on sale, in the backpack's order of kinds.
-		var items = Store("StoreItems", StoreController.StoreType.INVENTORY, seller, "itens");
+		var items = Store("StoreItems", StoreController.StoreType.INVENTORY, seller, "itens", () => home.ui.storeInventoryEnabled = false);
 		var catalogue = Scenes.Data<ItemData, ItemRef>("Data/Items", d => d.item).Where(i => i.isAvailable).ToList();
 		items.inventoryStoreItem = new[] { "wand", "pad", "hair_dye", "skin_dye", "shirt_dye", "restore", "xp_" }
 			.SelectMany(kind => catalogue.Where(i => i.myType.ToString().ToLower().Contains(kind)).Select(i => i.myType)).ToArray();
@@ -26,8 +27,9 @@ public static class StoreScene
 		items.button_nextPage.onClick.AddListener(next.OnClick);
 	}
 
-	// A store screen: pages of four items, each with its thumb and its cost in bronze, silver or gold coins.
-	static StoreController Store(string name, StoreController.StoreType type, CharacterSellerBehaviour seller, string tag)
+	// A store screen: pages of four items, each with its thumb and its cost in bronze, silver or gold coins; its Close
+	// also leaves the shelf's toggle closed.
+	static StoreController Store(string name, StoreController.StoreType type, CharacterSellerBehaviour seller, string tag, UnityAction closed)
 	{
 		var store = Scenes.Object(name).AddComponent<StoreController>();
 		var t = store.transform;
@@ -53,7 +55,7 @@ public static class StoreScene
 		store.defaultStoreItemView = Scenes.Inactive(item.gameObject).GetComponent<StoreItemViewBehaviour>();
 		store.button_backPage = Popups.Button("BackPage", t, store.BackPage);
 		store.button_nextPage = Popups.Button("NextPage", t, store.NextPage);
-		Popups.Button("Close", t, store.Close);
+		Popups.Button("Close", t, store.Close).onClick.AddListener(closed);
 		return Scenes.Inactive(store.gameObject).GetComponent<StoreController>();
 	}
 }
