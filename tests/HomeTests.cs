@@ -179,6 +179,15 @@ public class HomeTests
 			Assert.Equal((int)TamagotchiController.TamagotchiAnimationState.SLEEP, AnimState);
 			Assert.False(GameActionsController.instance.IsAwake(false));
 		}
+		using (var play = Play.SavedGame("MainRoom", asleep: true))
+		{
+			play.Do("wait 1");
+			Engine.ApplicationPause(true);
+			Engine.ApplicationPause(false);
+			play.Do("wait 4");
+			Assert.Equal("Room", Application.loadedLevelName);
+			Assert.Equal("Já fui dormir", play["WarningPopUp/Text"].GetComponent<TextMesh>().text);
+		}
 		using (var play = Play.SavedGame("Room"))
 		{
 			play.Do("wait 1");

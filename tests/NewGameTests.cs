@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -14,14 +15,14 @@ public class NewGameTests
 			play.Do("click NameSelect(Clone)/Buttons/OK", "key Return");
 			Assert.Contains("no object NameSelect(Clone)/Buttons/OK", play.Output.ToString());
 			Assert.Equal("Customization", Application.loadedLevelName);
-			play.Do("type NameSelect(Clone)/Input Merlina", "click NameSelect(Clone)/Buttons/OK", "wait 3");
+			play.Do("type NameSelect(Clone)/Input Mer,lina", "click NameSelect(Clone)/Buttons/OK", "wait 3");
 			Assert.Equal("Intro", Application.loadedLevelName);
 
 			using (new Play("Lobby", play.DataPath))
 			{
 				MemoryCard.Load();
 				var custom = MemoryCard.GetCustomization();
-				Assert.Equal(("Merlina", false, "varinha_estrela"), (custom.characterName, custom.isMale, custom.wand));
+				Assert.Equal(("Mer,lina", false, "varinha_estrela"), (custom.characterName, custom.isMale, custom.wand));
 				Assert.Equal(new Color(0.65f, 0.45f, 0.3f).ToHex(), custom.skinColor.ToHex());
 				Assert.Equal(Color.black.ToHex(), custom.hairColor.ToHex());
 				Assert.Equal(custom.originalSkin.ToHex(), custom.skinColor.ToHex());
@@ -62,12 +63,15 @@ public class NewGameTests
 	[Fact]
 	public void EachSavedSectionReadsBackAndAMissingOneFallsBackToTheResourcesDefaults()
 	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
 		using (var play = Play.SavedGame("MainRoom"))
 		{
 			play.Do("wait 1");
 			var apprentice = TamagotchiController.instance;
 			apprentice.myTamagotchiAttributes.totalCoins = 1234;
-			apprentice.myTamagotchiAttributes.level = 3;
+			apprentice.myTamagotchiAttributes.level = 12;
+			apprentice.myTamagotchiAttributes.energy = 12.5f;
 			apprentice.tamagotchiBehaviour.currentForm = Forms.BAT;
 			apprentice.AddItem(TamagotchiItem.ItemType.PAD_RED, 2);
 			KitchenFoodManager.instance.UpdateMyFoodList(FoodIdentifier.CONJUREDDRINK, 4);
@@ -82,7 +86,7 @@ public class NewGameTests
 			{
 				MemoryCard.Load();
 				var attributes = MemoryCard.GetAttributes();
-				Assert.Equal((1234, 3), (attributes.totalCoins, attributes.level));
+				Assert.Equal((1234, 12, 12.5f), (attributes.totalCoins, attributes.level, attributes.energy));
 				Assert.Equal(Forms.BAT, MemoryCard.GetStatus().currentForm);
 				Assert.Contains(MemoryCard.LoadBackpack(), i => i.myType == TamagotchiItem.ItemType.PAD_RED && i.quantity == 2);
 				Assert.Contains(MemoryCard.GetFridge(), f => f.identifier == FoodIdentifier.CONJUREDDRINK && f.quantity == 7);
@@ -90,10 +94,14 @@ public class NewGameTests
 				PlayerPrefs.SetInt("TutorialPhaseCompleted", 1);
 				play.Do("click PlayButton", "wait 3");
 				Assert.InRange(GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown, 45f, 49.5f);
+				Assert.Equal(TamagotchiController.LevelToXp(13) - 1, TamagotchiController.instance.myTamagotchiAttributes.maxExperience);
 				Assert.Equal(Resources.LoadAll<SpellData>("Data/Spells").Length - 2, SpellManager.instance.spells.Count);
 				Assert.All(SpellManager.instance.spells, s => Assert.Equal(s.spellIndentifier == Spell.TRANSFORMHUMAN, s.enabled));
 				Assert.Equal(MemoryCard.GetYardActions().Count, Resources.LoadAll<ActionData>("Data/Actions/Yard").Length);
+				MemoryCard.DeleteData();
+				Assert.Equal(1234, MemoryCard.GetAttributes().totalCoins);
 			}
 		}
+		CultureInfo.CurrentCulture = culture;
 	}
 }

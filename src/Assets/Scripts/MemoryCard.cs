@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 [Serializable]
@@ -369,7 +370,7 @@ public class MemoryCard : System.Object {
 	public static TamagotchiAttributes GetAttributes ()
 	{
 		if (instance.data.attributes == null) {
-			LoadAttributes ();
+			instance.data.attributes = LoadAttributes ();
 		}
 
 		MemoryCard.Data.Attributes attributes = instance.data.attributes;
@@ -399,22 +400,22 @@ public class MemoryCard : System.Object {
 			string form = PlayerPrefs.GetString ("SaveAttributes");
 			string[] formTable = form.Split (',');
 
-			if (!float.TryParse (formTable [0], out attributes.energy)) {
+			if (!float.TryParse (formTable [0], NumberStyles.Float, CultureInfo.InvariantCulture, out attributes.energy)) {
 				attributes.energy = 0;
 			}
-			if (!float.TryParse (formTable [1], out attributes.mana)) {
+			if (!float.TryParse (formTable [1], NumberStyles.Float, CultureInfo.InvariantCulture, out attributes.mana)) {
 				attributes.mana = 0;
 			}
-			if (!float.TryParse (formTable [2], out attributes.hygiene)) {
+			if (!float.TryParse (formTable [2], NumberStyles.Float, CultureInfo.InvariantCulture, out attributes.hygiene)) {
 				attributes.hygiene = 0;
 			}
-			if (!float.TryParse (formTable [3], out attributes.happyness)) {
+			if (!float.TryParse (formTable [3], NumberStyles.Float, CultureInfo.InvariantCulture, out attributes.happyness)) {
 				attributes.happyness =0;
 			}
 			if (!int.TryParse (formTable [4], out attributes.level)) {
-				attributes.energy = 0;
+				attributes.level = 0;
 			}
-			if (!float.TryParse (formTable [5], out attributes.experience)) {
+			if (!float.TryParse (formTable [5], NumberStyles.Float, CultureInfo.InvariantCulture, out attributes.experience)) {
 				attributes.experience = 0;
 			}
 			if (!int.TryParse (formTable [6], out attributes.cash)) {
@@ -434,7 +435,7 @@ public class MemoryCard : System.Object {
 			throw new UnityException ("<MemoryCard Error: No Attributes to be saved.>");
 		}
 
-		string attr = attributes.energy + "," + attributes.mana + "," + attributes.hygiene + "," + attributes.happyness + "," + attributes.level + "," + attributes.experience + "," + attributes.cash;
+		string attr = attributes.energy.ToString (CultureInfo.InvariantCulture) + "," + attributes.mana.ToString (CultureInfo.InvariantCulture) + "," + attributes.hygiene.ToString (CultureInfo.InvariantCulture) + "," + attributes.happyness.ToString (CultureInfo.InvariantCulture) + "," + attributes.level + "," + attributes.experience.ToString (CultureInfo.InvariantCulture) + "," + attributes.cash;
 		PlayerPrefs.SetString ("SaveAttributes", attr);
 
 		instance.data.attribSave = false;
@@ -520,7 +521,11 @@ public class MemoryCard : System.Object {
 
 		MemoryCard.Data.Customization customization = new MemoryCard.Data.Customization ();
 		string form = PlayerPrefs.GetString ("SaveCustomization");
-		string[] formTable = form.Split (',');
+		List<string> formTable = new List<string> (form.Split (','));
+		while (formTable.Count > 10) {
+			formTable [0] += "," + formTable [1];
+			formTable.RemoveAt (1);
+		}
 
 		customization.characterName = formTable [0];
 		customization.wand = formTable [1];
@@ -643,7 +648,7 @@ public class MemoryCard : System.Object {
 				status.currentForm = (Forms)currForm;
 			}
 
-			if (!float.TryParse (formTable [6], out status.currentActionTime)) {
+			if (!float.TryParse (formTable [6], NumberStyles.Float, CultureInfo.InvariantCulture, out status.currentActionTime)) {
 				status.currentActionTime = 0;
 			}
 			status.callSpellOnActionEnd = formTable [7] == "True";
@@ -658,7 +663,7 @@ public class MemoryCard : System.Object {
 
 	private static void SaveStatus (MemoryCard.Data.Status status)
 	{
-		string stat = status.isBusy.ToString () + "," + status.isForcedAction.ToString () + "," + status.isInSleepTime.ToString () + "," + status.isExecutingSimpleAction.ToString () + "," + status.isStudying.ToString () + "," + ((int)(status.currentForm)).ToString () + "," + status.currentActionTime.ToString () + "," + status.callSpellOnActionEnd.ToString () + "," + status.spellMethodName;
+		string stat = status.isBusy.ToString () + "," + status.isForcedAction.ToString () + "," + status.isInSleepTime.ToString () + "," + status.isExecutingSimpleAction.ToString () + "," + status.isStudying.ToString () + "," + ((int)(status.currentForm)).ToString () + "," + status.currentActionTime.ToString (CultureInfo.InvariantCulture) + "," + status.callSpellOnActionEnd.ToString () + "," + status.spellMethodName;
 
 		PlayerPrefs.SetString ("SaveStatus", stat);
 		instance.data.statusSave = false;
@@ -1468,7 +1473,7 @@ public class MemoryCard : System.Object {
 		} else {
 			actionSave.action = ExecutableActions.SPELL;
 		}
-		if (!float.TryParse (actionTable [1], out actionSave.currentCooldown)) {
+		if (!float.TryParse (actionTable [1], NumberStyles.Float, CultureInfo.InvariantCulture, out actionSave.currentCooldown)) {
 			actionSave.currentCooldown = 0;
 		}
 
@@ -1481,7 +1486,7 @@ public class MemoryCard : System.Object {
 			return string.Empty;
 		}
 
-		string actionSave = ((int)actionData.action).ToString () + "," + actionData.currentCooldown.ToString ();
+		string actionSave = ((int)actionData.action).ToString () + "," + actionData.currentCooldown.ToString (CultureInfo.InvariantCulture);
 		return actionSave;
 	}
 
@@ -1524,14 +1529,14 @@ public class MemoryCard : System.Object {
 		}
 
 		spellSave.enabled = spellTable [1] == "True";
-		if (!float.TryParse (spellTable [2], out spellSave.cooldown)) {
+		if (!float.TryParse (spellTable [2], NumberStyles.Float, CultureInfo.InvariantCulture, out spellSave.cooldown)) {
 			spellSave.cooldown = 0;
 		}
 		spellSave.recentlyEnabled = spellTable [3] == "True";
 		spellSave.showNewSpellBarEffect = spellTable [4] == "True";
 		spellSave.showNewSpellButtonEffect = spellTable [5] == "True";
 
-		if (!float.TryParse (spellTable [6], out spellSave.timeStudied)) {
+		if (!float.TryParse (spellTable [6], NumberStyles.Float, CultureInfo.InvariantCulture, out spellSave.timeStudied)) {
 			spellSave.timeStudied = 0;
 		}
 
@@ -1544,7 +1549,7 @@ public class MemoryCard : System.Object {
 			return string.Empty;
 		}
 
-		string spellSave = ((int)spellData.spell).ToString () + "," + spellData.enabled.ToString () + "," + spellData.cooldown.ToString () + "," + spellData.recentlyEnabled.ToString () + "," + spellData.showNewSpellBarEffect.ToString () + "," + spellData.showNewSpellButtonEffect.ToString () + "," + spellData.timeStudied.ToString ();
+		string spellSave = ((int)spellData.spell).ToString () + "," + spellData.enabled.ToString () + "," + spellData.cooldown.ToString (CultureInfo.InvariantCulture) + "," + spellData.recentlyEnabled.ToString () + "," + spellData.showNewSpellBarEffect.ToString () + "," + spellData.showNewSpellButtonEffect.ToString () + "," + spellData.timeStudied.ToString (CultureInfo.InvariantCulture);
 		return spellSave;
 	}
 
@@ -1599,7 +1604,7 @@ public class MemoryCard : System.Object {
 		}
 		foodSave.food = (FoodIdentifier)foodCode;
 
-		if (!float.TryParse (foodTable [1], out foodSave.cooldown)) {
+		if (!float.TryParse (foodTable [1], NumberStyles.Float, CultureInfo.InvariantCulture, out foodSave.cooldown)) {
 			foodSave.cooldown = 0;
 		}
 
@@ -1612,7 +1617,7 @@ public class MemoryCard : System.Object {
 			return string.Empty;
 		}
 
-		string recipeSave = ((int)foodSave.food).ToString () + "," + foodSave.cooldown.ToString ();
+		string recipeSave = ((int)foodSave.food).ToString () + "," + foodSave.cooldown.ToString (CultureInfo.InvariantCulture);
 		return recipeSave;
 	}
 
@@ -1777,13 +1782,17 @@ public class MemoryCard : System.Object {
 
 		string[] petsTable = savedPets.Split ('|');
 		for (int i = 0; i < petsTable.Length; i++) {
-			string[] petTable = petsTable [i].Split (',');
+			List<string> petTable = new List<string> (petsTable [i].Split (','));
+			while (petTable.Count > 5) {
+				petTable [1] += "," + petTable [2];
+				petTable.RemoveAt (2);
+			}
 			PetEntity.PetEntityData pet = new PetEntity.PetEntityData ();
 			pet.type = (PetEntity.PetType)int.Parse (petTable [0]);
 			pet.name = petTable [1];
-			pet.attributes.health = float.Parse (petTable [2]);
-			pet.attributes.happiness = float.Parse (petTable [3]);
-			pet.attributes.hunger = float.Parse (petTable [4]);
+			pet.attributes.health = float.Parse (petTable [2], CultureInfo.InvariantCulture);
+			pet.attributes.happiness = float.Parse (petTable [3], CultureInfo.InvariantCulture);
+			pet.attributes.hunger = float.Parse (petTable [4], CultureInfo.InvariantCulture);
 			pets.Add (pet);
 		}
 
@@ -1794,7 +1803,7 @@ public class MemoryCard : System.Object {
 	{
 		string savedPets = string.Empty;
 		for (int i = 0; i < pets.Count; i++) {
-			savedPets += ((int)pets [i].type).ToString () + "," + pets [i].name + "," + pets [i].attributes.health + "," + pets [i].attributes.happiness + "," + pets [i].attributes.hunger;
+			savedPets += ((int)pets [i].type).ToString () + "," + pets [i].name + "," + pets [i].attributes.health.ToString (CultureInfo.InvariantCulture) + "," + pets [i].attributes.happiness.ToString (CultureInfo.InvariantCulture) + "," + pets [i].attributes.hunger.ToString (CultureInfo.InvariantCulture);
 			if (i + 1 < pets.Count) {
 				savedPets += "|";
 			}
@@ -1806,8 +1815,8 @@ public class MemoryCard : System.Object {
 
 	private static void SaveCurrentTime ()
 	{
-		instance.data.lastLogin = DateTime.Now.ToUniversalTime ();
-		PlayerPrefs.SetString ("LastLogin", instance.data.lastLogin.ToString ("o"));
+		instance.data.lastLogin = DateTime.Now;
+		PlayerPrefs.SetString ("LastLogin", instance.data.lastLogin.ToUniversalTime ().ToString ("o"));
 	}
 
 	private static DateTime LoadLastLoggedTime ()
@@ -1815,7 +1824,7 @@ public class MemoryCard : System.Object {
 		DateTime lastTime;
 
 		if (!PlayerPrefs.HasKey ("LastLogin") || string.IsNullOrEmpty (PlayerPrefs.GetString ("LastLogin"))) {
-			lastTime = DateTime.Now.ToUniversalTime ();
+			lastTime = DateTime.Now;
 		} else {
 			lastTime = Convert.ToDateTime (PlayerPrefs.GetString ("LastLogin"));
 		}
@@ -1831,7 +1840,7 @@ public class MemoryCard : System.Object {
 
 		if (instance.data == null)
 		{
-			return DateTime.Now.ToUniversalTime ();
+			return DateTime.Now;
 		}
 
 		return instance.data.lastLogin;

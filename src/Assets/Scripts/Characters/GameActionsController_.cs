@@ -156,7 +156,7 @@ public class GameActionsController : MonoBehaviour {
 			            ExecuteCurrentActionSinceLastPlay(totalSecondsSinceLastPlay);
 			            
 			            bool midnightBreached = false;
-			            if (DateTime.Now.Day != lastTimePaused.Day) {
+			            if (DateTime.Now.Date != lastTimePaused.Date) {
 			                midnightBreached = true;   
 			            }
 			            
@@ -314,11 +314,11 @@ public class GameActionsController : MonoBehaviour {
                     var maxReplenishable = foodDetail.maxReplenishQuantity - fridgeFood.quantity;
                     calculatedTotal = Mathf.Clamp(calculatedTotal, 0, maxReplenishable);
                     KitchenFoodManager.instance.UpdateMyFoodList(foodDetail.foodIdentifier, calculatedTotal);
-                    foodDetail.currentReplenishTime = (totalSecondsSinceLastPlay + foodDetail.currentReplenishTime) -
-                                                     totalSecondsSinceLastPlay;
+                    foodDetail.currentReplenishTime = (totalSecondsSinceLastPlay + foodDetail.currentReplenishTime) %
+                                                     foodDetail.autoReplenishTime;
                 }
                 else {
-                    foodDetail.currentReplenishTime = totalSecondsSinceLastPlay;                    
+                    foodDetail.currentReplenishTime += totalSecondsSinceLastPlay;                    
                 }
             }
         }        
@@ -340,7 +340,7 @@ public class GameActionsController : MonoBehaviour {
                 agregatedMood.manaModifier += auto.attributesModifier.manaModifier*agregNumber;
                 agregatedMood.experienceModifier += auto.attributesModifier.experienceModifier*agregNumber;
                 
-                auto.currentTime = (secondsSinceLastPlay + auto.currentTime) - secondsSinceLastPlay;
+                auto.currentTime = (secondsSinceLastPlay + auto.currentTime) % auto.timeInterval;
             } else {
                 auto.currentTime += secondsSinceLastPlay;
             }
@@ -805,7 +805,7 @@ public class GameActionsController : MonoBehaviour {
     }
 
     public void HoppingGame(ExecutableActions action) {
-        AnalyticsController.static_LogEvent("/sala/voo-de-vassoura/", "game");
+        AnalyticsController.static_LogEvent("/sala/coelho-saltitante/", "game");
         if (!IsAwake(true)) {
             return;
         }
@@ -920,7 +920,7 @@ public class GameActionsController : MonoBehaviour {
 			if (InterfaceController.instance) {
 				InterfaceController.instance.CreateWarningScreen("Está na hora de dormir...", null, "SleepWarningOk", true);
 			}
-		} else if(!IsInSleepTime() && !wakeWarn && startedSleeping && Application.loadedLevelName != "Room" || PlayerPrefs.GetInt("ShowSleepWarning") == 1) {
+		} else if(!IsInSleepTime() && (!wakeWarn && startedSleeping && Application.loadedLevelName != "Room" || PlayerPrefs.GetInt("ShowSleepWarning") == 1)) {
 			PlayerPrefs.SetInt("ShowSleepWarning",0);
 			wakeWarn = true;
 			sleepWarn = false;
@@ -944,7 +944,7 @@ public class GameActionsController : MonoBehaviour {
         if (start < end) {            
             return timeToCheck < end;
         } else {
-            return !(end < timeToCheck && timeToCheck < start) || ((end < timeToCheck) && (start > timeToCheck));
+            return !(end < timeToCheck && timeToCheck < start);
         }
     }
     public bool IsAfterEndOfTimeInterval(TimeSpan timeToCheck, TimeSpan start, TimeSpan end) {

@@ -37,7 +37,7 @@ public class ScreenNavigation : MonoBehaviour
 			
 			System.DateTime lastLoggedTime = MemoryCard.GetLastLoggedTime();
 			
-			if(System.DateTime.Now.Day != lastLoggedTime.Day)
+			if(System.DateTime.Now.Date != lastLoggedTime.Date)
 			{
 				openInRoom = true;
 			}

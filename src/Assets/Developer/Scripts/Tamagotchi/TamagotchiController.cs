@@ -125,7 +125,7 @@ public class TamagotchiController : MonoBehaviour {
 			currentLevelUpgrade = levelUpInfo [myTamagotchiAttributes.level];
 		} else {
 			currentLevelUpgrade = new LevelUpValues ();
-			currentLevelUpgrade.maxExperience = LevelToXp (myTamagotchiAttributes.level) - 1;
+			currentLevelUpgrade.maxExperience = LevelToXp (myTamagotchiAttributes.level + 1) - 1;
 		}
 		myTamagotchiAttributes.maxExperience = currentLevelUpgrade.maxExperience;
 
@@ -243,7 +243,7 @@ public class TamagotchiController : MonoBehaviour {
 	}
 
 	public void InstantiateCharacterAsset() {
-		tamagotchiObject = Instantiate (femalePrefab, this.transform.position, Quaternion.identity) as GameObject;
+		tamagotchiObject = Instantiate (myCustomization.isMale ? malePrefab : femalePrefab, this.transform.position, Quaternion.identity) as GameObject;
 
 		tamagotchiObject.transform.SetParent (this.transform);
 
