@@ -64,6 +64,7 @@ public class Minigames2Tests
 			Assert.Single(game.sequence);
 			play.Do("click Buttons/" + names[(int)game.sequence[0]], "wait 1");
 			Assert.Equal("1", Text(play, "SpellMemoryManager/Score"));
+			play.Do("wait " + (game.AnimationDuration(game.sequence[0]) - 0.9f), "click Buttons/Up");
 			while (game.isBusy || game.sequence.Count < 2) play.Do("wait 0.1");
 			play.Do("click Buttons/" + names[((int)game.sequence[0] + 1) % 4]);
 			Assert.True(play["Buttons/" + names[((int)game.sequence[0] + 1) % 4] + "/Wrong"] != null);

@@ -96,7 +96,15 @@ public class TutorialTests
 		using (var play = new Play("Lobby"))
 		{
 			play.Do(Play.NewGame);
-			play.Do("wait 6", "key Mouse0", "wait 3", "click FULLSCREEN_SHOWUP(Clone)", "click FULLSCREEN_EMPTY(Clone)", "click FULLSCREEN_EMPTY(Clone)");
+			play.Do("wait 6", "key Mouse0", "wait 3");
+			// the next step shows its balloon without Mila
+			var group = UnityEngine.Object.FindObjectOfType<TutorialMasterManager>().tutorialGroups[0];
+			group.currStep++;
+			group.CurrStep.hideCharacter = true;
+			group.currStep--;
+			play.Do("click FULLSCREEN_SHOWUP(Clone)");
+			Assert.StartsWith("Aqui em cima", Balloon(play));
+			play.Do("click FULLSCREEN_EMPTY(Clone)", "click FULLSCREEN_EMPTY(Clone)");
 			play.Do("click Places", "click Minigames/BroomCard", "wait 0.5");
 			TutorialMasterManager.TryCompleteCurrStep("broom");
 			Assert.StartsWith("Toque no botão de ações", Balloon(play));

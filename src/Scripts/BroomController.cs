@@ -46,7 +46,7 @@ public class BroomController : MonoBehaviour
             dir.x = Input.acceleration.x * 1.5f;
             dir.y = Input.acceleration.y;
             dir.z = Input.acceleration.z;
-            if (dir.sqrMagnitude > 1) dir.Normalize();
+            if (((Vector2)dir).sqrMagnitude > 1) dir = ((Vector2)dir).normalized;
             GetComponent<Rigidbody2D>().velocity = dir * speed;
         }
         else

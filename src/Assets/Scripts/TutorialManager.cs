@@ -127,7 +127,7 @@ public class TutorialManager : MonoBehaviour
 			tempBallon.GetComponentInChildren<TextMesh>().text = TextLineBreak.CheckLineBreak(thisStep.text, charsPerLine);
 		}
 		
-		Vector3 arrowOriginalPosition = thisStep.arrow.transform.position;
+		Vector3 arrowOriginalPosition = thisStep.arrow != null ? thisStep.arrow.transform.position : Vector3.zero;
 		
 		colliderToCheck = null;
 		
@@ -149,7 +149,7 @@ public class TutorialManager : MonoBehaviour
 				}
 			}
 			
-			if(thisStep.specificClick)
+			if(thisStep.specificClick && thisStep.specificClick.GetComponent<Collider>())
 			{
 				colliderToCheck = thisStep.specificClick.GetComponent<Collider>();
 			
@@ -213,14 +213,20 @@ public class TutorialManager : MonoBehaviour
 	{
 		currentStep ++;
 		
-		iTween.Stop(thisStep.arrow);
+		if(thisStep.arrow != null)
+		{
+			iTween.Stop(thisStep.arrow);
+		}
 		
 		if(tempBallon != null)
 		{
 			Destroy(tempBallon);
 		}
 		
-		thisStep.arrow.SetActive(false);
+		if(thisStep.arrow != null)
+		{
+			thisStep.arrow.SetActive(false);
+		}
 		
 		if(currentStep >= thisPhase.steps.Count)
 		{

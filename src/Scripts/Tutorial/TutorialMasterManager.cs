@@ -175,8 +175,11 @@ public class TutorialMasterManager : MonoBehaviour
                     ref_balloons[tempBalloonIndex].balloonObject.SetActive(true);
                     ref_balloons[tempBalloonIndex].balloonObject.transform.localScale = Vector3.one;
                     ref_balloons[tempBalloonIndex].balloonObject.GetComponentInChildren<TextMesh>().gameObject.transform.localScale = Vector3.one;
-                    ref_balloons[tempBalloonIndex].balloonObject.transform.parent = tempTutorialCharacter.transform;
-                    ref_balloons[tempBalloonIndex].balloonObject.transform.position = tempTutorialCharacter.GetChildByName("REF_BALLOON_" + currentStepBalloonRelativePosition).transform.position;
+                    if (tempTutorialCharacter != null)
+                    {
+                        ref_balloons[tempBalloonIndex].balloonObject.transform.parent = tempTutorialCharacter.transform;
+                        ref_balloons[tempBalloonIndex].balloonObject.transform.position = tempTutorialCharacter.GetChildByName("REF_BALLOON_" + currentStepBalloonRelativePosition).transform.position;
+                    }
 
                     if (currentInverScaleX && tempTutorialCharacter != null)
                     {

@@ -161,6 +161,7 @@ public class AdventureGameOver : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("WAND_MAGNIFIER") == 1)
                             break;
+                        PlayerPrefs.SetInt("WAND_MAGNIFIER", 1);
                     }
                     else
                     {

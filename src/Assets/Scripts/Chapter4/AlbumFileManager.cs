@@ -58,6 +58,7 @@ public class AlbumFileManager : MonoBehaviour {
         yield return wwwRequest;
 
         Texture2D texture = wwwRequest.texture;
+        wwwRequest.Dispose();
 
         Sprite currentPhoto = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f);
 

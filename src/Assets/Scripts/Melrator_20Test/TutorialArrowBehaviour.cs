@@ -5,7 +5,10 @@ public class TutorialArrowBehaviour : MonoBehaviour {
 	public TutorialArrowBehaviour() {
 	}
 
+	private Vector3 origin;
+
 	private void OnEnable() {
+		origin = transform.position;
 		iTween.MoveTo(gameObject, iTween.Hash(
 			"position", transform.TransformPoint(Vector3.left * 0.3f), 
 			"easetype", iTween.EaseType.linear,
@@ -16,6 +19,7 @@ public class TutorialArrowBehaviour : MonoBehaviour {
 
 	private void OnDisable() {
 		iTween.Stop(gameObject);
+		transform.position = origin;
 	}
 
 	// Use this for initialization

@@ -147,7 +147,7 @@ public class SpellMemoryManager: MonoBehaviour {
             lastButton.GetComponent<GeniusButtonRef>().right.SetActive(false);
             TamagotchiController.instance.SetAnimationState(TamagotchiController.TamagotchiAnimationState.IDLE);
             turn++;
-            isBusy                                          = false;
+            isBusy                                          = turn >= sequence.Count;
             yield return new WaitForSeconds(1f);
             if (turn >= sequence.Count)
             {

@@ -82,7 +82,7 @@ public class YardMinigameButtonManager : MonoBehaviour
            block.UpdateDisplay();
         }
 
-        block = secondDisplay.GetComponentInChildren<BlockMinigamesBehaviour>();
+        block = secondDisplay != null ? secondDisplay.GetComponentInChildren<BlockMinigamesBehaviour>() : null;
         if (block != null)
         {
             block.UpdateDisplay();

@@ -15,7 +15,8 @@ public class PlayerDragger : MonoBehaviour {
 
     private void OnMouseDown()
     {
-        MoveToMousePosition();
+        if (!moveOnTouch || SpellMovement.instance.runningTutorial)
+            MoveToMousePosition();
     }
     public void MoveToMousePosition()
     {
