@@ -88,6 +88,8 @@ public class HomeTests
 			var apprentice = TamagotchiController.instance;
 			apprentice.UpdateTamagotchiStats(new AttributesModifier { energyModifier = 500, manaModifier = -500, experienceModifier = 99 });
 			Assert.Equal((100f, 0f, 0, 99f), (Attributes.energy, Attributes.mana, Attributes.level, Attributes.experience));
+			apprentice.UpdateTamagotchiStats(new AttributesModifier { hygieneModifier = -2.5f });
+			Assert.True(play["TextEffect(Clone)/Down"] != null);
 			apprentice.UpdateTamagotchiStats(new AttributesModifier { experienceModifier = 1 });
 			Assert.Equal((1, 0f), (Attributes.level, Attributes.experience));
 			Attributes.level = 3;

@@ -19,7 +19,12 @@ public class StoreTests
 			Assert.Equal("15", play[Item("StoreFood", 1, 1) + "/Cost"].GetComponent<Text>().text);
 			play.Do("click " + Item("StoreFood", 1, 1), "click " + Popup + "Plus");
 			Assert.Equal("30", play[Popup + "Cost"].GetComponent<Text>().text);
+			var log = new System.IO.StringWriter();
+			var console = System.Console.Out;
+			System.Console.SetOut(log);
 			play.Do("click " + Popup + "Buy", "wait 0.5");
+			System.Console.SetOut(console);
+			Assert.DoesNotContain("/sair", log.ToString());
 			Assert.Equal(70, Apprentice.myTamagotchiAttributes.totalCoins);
 			Assert.Equal(5, KitchenFoodManager.instance.GetFridgeFood(FoodIdentifier.CONJUREDDRINK).quantity);
 			Assert.Equal("foi para a geladeira!", play["PopupSuccessBuy(Clone)/Canvas/Belonging"].GetComponent<Text>().text);

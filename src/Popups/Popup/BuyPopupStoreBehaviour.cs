@@ -39,7 +39,7 @@ public class BuyPopupStoreBehaviour : PopupBehaviour {
 			buttonPlus.interactable = itemInfo.m_max == -1 || _quantity < itemInfo.m_max;		// Define se o botão de adicionar pode estar ativado ou nao
 			buttonMinus.interactable = _quantity > 1;											// Define se o botão de diminuiar pode estar ativado ou nao
 
-			if(TamagotchiController.instance.myTamagotchiAttributes.totalCoins >= totalCost * _quantity){				// Se o saldo pode comprar a quantidade do item selecionado
+			if(itemInfo.m_max != 0 && TamagotchiController.instance.myTamagotchiAttributes.totalCoins >= totalCost * _quantity){				// Se o saldo pode comprar a quantidade do item selecionado
 				textHaveNoCash.gameObject.SetActive(false);										// esconde o aviso de saldo insuficiente
 				buttonBuy.gameObject.SetActive(true);														// mostra o botão de comprar
 				textCost.color = Color.black;
@@ -74,8 +74,8 @@ public class BuyPopupStoreBehaviour : PopupBehaviour {
 		this.itemInfo = itemInfo;																	// Guarda os dados
 		FillView();																					// Mostra na View
 
-		this.failCallback += failCallback;															// Completa a função da popup com as penas do método 
-		Open(buyCallback, closeAlone);																// Abre a popup
+		this.failCallback = failCallback;															// Completa a função da popup com as penas do método 
+		Open(() => { this.failCallback = delegate {}; buyCallback(); }, closeAlone);																// Abre a popup
 
 		this.gameObject.SetActive(true);															// Mostra o objeto que segura a popup
 

@@ -12,8 +12,8 @@ public class ConfirmPopupBehaviour : PopupBehaviour {
 			ChangeCamera(interfaceCamera);
 		}
 		textMessage.text = message;
-		this.failCallback += failCallback;
-		Open(confirmCallback, closeAlone);
+		this.failCallback = failCallback;
+		Open(() => { this.failCallback = null; if(confirmCallback != null) confirmCallback(); }, closeAlone);
 	}
 
 	public override void Close(){

@@ -119,13 +119,15 @@ public class SpellsInterface : MonoBehaviour
     private IEnumerator ActivateJewel(GameObject jewel)
     {
         yield return new WaitForSeconds(0.5f);
-        OnSpellEnable(jewel);
+        if (jewel != null)
+            OnSpellEnable(jewel);
     }
 
     private IEnumerator DeactivateSpellEnableEffect(GameObject jewel)
     {
         yield return new WaitForSeconds(0.5f);
-        jewel.GetComponent<SpriteRenderer>().sprite = enabledJewel;
+        if (jewel != null)
+            jewel.GetComponent<SpriteRenderer>().sprite = enabledJewel;
 
         if (spellEnableEffect != null)
             spellEnableEffect.SetActive(false);

@@ -98,7 +98,7 @@ public class AttributeWarningDisplay : MonoBehaviour {
 		float boundsX = currentWarnings[0].GetComponent<Renderer>().bounds.size.x;
 
 		//totalWidth, the sum of bounds for all elements + the spacing between elements
-		float totalWidth = boundsX * currentWarnings.Count + (widthOffset * currentWarnings.Count-1) - boundsX / 2.0f;
+		float totalWidth = boundsX * currentWarnings.Count + (widthOffset * (currentWarnings.Count-1)) - boundsX;
 
 		//the new spawn pos is the parent
 		Vector3 spawnPos = transform.position;

@@ -59,9 +59,15 @@ public class ScreenEffectManager : MonoBehaviour
 		fog.SetActive(false);
 	}
 
+	// Puts back what a running earthquake or floating has moved, when Clear stops it.
+	private System.Action restore;
+
 	public void Clear()
 	{
 		StopAllCoroutines();
+		if (restore != null)
+			restore();
+		restore = null;
 		DeactivateFog();
 	}
 
@@ -75,6 +81,8 @@ public class ScreenEffectManager : MonoBehaviour
 	{
 		Camera shaken = Camera.main;
 		Vector3 rest = shaken.transform.position;
+		System.Action back = () => { if (shaken != null) shaken.transform.position = rest; };
+		restore += back;
 		for (float time = 0f; time < effectTime && shaken != null; time += Time.deltaTime)
 		{
 			shaken.transform.position = rest + (Vector3)(Random.insideUnitCircle * shakeAmount);
@@ -82,6 +90,7 @@ public class ScreenEffectManager : MonoBehaviour
 		}
 		if (shaken != null)
 			shaken.transform.position = rest;
+		restore -= back;
 	}
 
 	private IEnumerator Floating()
@@ -90,6 +99,8 @@ public class ScreenEffectManager : MonoBehaviour
 		Vector3[] rest = new Vector3[floating.Length];
 		for (int i = 0; i < floating.Length; i++)
 			rest[i] = floating[i].transform.position;
+		System.Action back = () => { for (int i = 0; i < floating.Length; i++) if (floating[i] != null) floating[i].transform.position = rest[i]; };
+		restore += back;
 		for (float time = 0f; time < effectTime; time += Time.deltaTime)
 		{
 			for (int i = 0; i < floating.Length; i++)
@@ -99,5 +110,6 @@ public class ScreenEffectManager : MonoBehaviour
 			}
 			yield return null;
 		}
+		restore -= back;
 	}
 }

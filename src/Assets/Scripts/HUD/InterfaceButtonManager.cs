@@ -77,6 +77,13 @@ public class InterfaceButtonManager : MonoBehaviour {
 				AnalyticsController.static_LogScreen("/" + AnalyticsController.GetCurrentScene());
 				break;
 
+			case "Garden" :
+				if (buttonDisplay != null) {
+					buttonDisplay.sprite = garden;
+				}
+				AnalyticsController.static_LogScreen("/" + AnalyticsController.GetCurrentScene());
+				break;
+
 			case "Store" :
 				if (buttonDisplay != null) {
 					buttonDisplay.sprite = store;

@@ -316,6 +316,7 @@ public class InterfaceController : MonoBehaviour {
 			gameAreaClickBlocker.SetActive(true);
 		}
 		isPopup = false;
+		isSpecialScreen = false;
 
 		//create new screen
 		screenActive = (GameObject) Instantiate(_screen, normalScreenSpawnPos.position, Quaternion.identity);

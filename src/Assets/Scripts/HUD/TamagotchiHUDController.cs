@@ -286,7 +286,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 		
 		if(!useBg)
 		{
-			if(int.Parse(value) < 0)
+			if(value.StartsWith("-"))
 			{
 				textObject.GetComponent<TextMeshFade>().speed = -textObject.GetComponent<TextMeshFade>().speed;
 				textObject.GetComponent<TextMeshFade>().statusDown.SetActive(true);
@@ -468,7 +468,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 						if(sD.enabled)
 						{
 	
-							if((sD.spellIndentifier == Spell.FOGCANCEL && ScreenEffectManager.instance.fog.activeSelf) || sD.spellIndentifier != Spell.FOGCANCEL )
+							if((sD.spellIndentifier == Spell.FOGCANCEL && ScreenEffectManager.instance != null && ScreenEffectManager.instance.fog != null && ScreenEffectManager.instance.fog.activeSelf) || sD.spellIndentifier != Spell.FOGCANCEL )
 							{
 								if((sD.spellIndentifier == Spell.TRANSFORMHUMAN && TamagotchiController.instance.tamagotchiBehaviour.currentForm != Forms.HUMAN) || sD.spellIndentifier != Spell.TRANSFORMHUMAN)
 								{

@@ -43,7 +43,7 @@ public class TextInput : MonoBehaviour
 
     void OnOkPress()
     {
-        if (k.done)
+        if (k != null && k.done)
         {
             config.ConfigurePet(stringToEdit);
             k = null;

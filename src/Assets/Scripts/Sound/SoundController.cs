@@ -130,7 +130,7 @@ public class SoundController : MonoBehaviour
 								BGMusicAudioSource.clip = c.audioClip.Get();
 								BGMusicAudioSource.Play();
                                 SecondaryBgSource.volume = 0f;
-								BGMusicAudioSource.volume = 1f;
+								BGMusicAudioSource.volume = maxBgVolume;
 							}
 						}
 						else
@@ -236,7 +236,7 @@ public class SoundController : MonoBehaviour
 
         foreach (AudioSource s in sounds)
         {
-            if(instance == null || (s != instance.BGMusicAudioSource && s != instance.SFXAudioSource))
+            if(instance == null || (s != instance.BGMusicAudioSource && s != instance.SecondaryBgSource && s != instance.SFXAudioSource))
                 s.mute = true;
         }
     }
@@ -247,7 +247,7 @@ public class SoundController : MonoBehaviour
 
         foreach (AudioSource s in sounds)
         {
-            if(instance == null || (s != instance.BGMusicAudioSource && s != instance.SFXAudioSource))
+            if(instance == null || (s != instance.BGMusicAudioSource && s != instance.SecondaryBgSource && s != instance.SFXAudioSource))
                 s.mute = false;
         }
     }

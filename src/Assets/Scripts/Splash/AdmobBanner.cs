@@ -185,7 +185,7 @@ public class AdmobBanner : MonoBehaviour
 	
 	public void OnAdFailedToLoad(object sender, EventArgs args)
 	{
-		MoveOn();
+		DestroyAndMove();
 	}
 	
 	public void OnAdOpened(object sender, EventArgs args)
@@ -199,6 +199,6 @@ public class AdmobBanner : MonoBehaviour
 	
 	public void OnAdClosed(object sender, EventArgs args)
 	{
-		MoveOn();
+		DestroyAndMove();
 	}
 }

@@ -74,7 +74,7 @@ public class ScreenButtons : MonoBehaviour {
 			int j = 0;
 			int k = 0;
 
-			float initialButtonPositionY = buttonsStartPosition.position.y + ((myButtons.Count/maxCols * buttonWidth.y) + (myButtons.Count/maxCols * heightOffset))/2;
+			float initialButtonPositionY = buttonsStartPosition.position.y + (((myButtons.Count - 1)/maxCols * buttonWidth.y) + ((myButtons.Count - 1)/maxCols * heightOffset))/2;
 
 			for (int i = 0; i < myButtons.Count; i++)
 			{

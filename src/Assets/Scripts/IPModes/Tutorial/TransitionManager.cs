@@ -229,15 +229,15 @@ public class TransitionManager : MonoBehaviour
 
 		batsCloud.Play();
 		doingTransition = true;
-		while(curTransTime < timeToTransIn)
+		while(curTransTime < timeToTransOut)
 		{			
 			curTransTime += Time.deltaTime;
 
-			if(curTransTime >= timeToTransIn)
+			if(curTransTime >= timeToTransOut)
 			{
-				curTransTime = timeToTransIn;
+				curTransTime = timeToTransOut;
 			}
-			transObject.transform.position = Vector3.Lerp(finalTransPosIn.transform.position, finalTransPosOut.transform.position, curTransTime/timeToTransIn);
+			transObject.transform.position = Vector3.Lerp(finalTransPosIn.transform.position, finalTransPosOut.transform.position, curTransTime/timeToTransOut);
 			yield return new WaitForEndOfFrame();
 		}
 		doingTransition = false;	

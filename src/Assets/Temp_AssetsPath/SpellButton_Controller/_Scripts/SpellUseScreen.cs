@@ -45,7 +45,7 @@ public class SpellUseScreen : MonoBehaviour {
         else
             initialX = buttonsStartPosition.position.x - ((maxCols - 1) * size.x + (maxCols - 1) * widthOffset) / 2;
 
-        float initialY = buttonsStartPosition.position.y + ((actionByColumn / maxCols * size.y) + (actionByColumn / maxCols * heightOffset)) / 2;
+        float initialY = buttonsStartPosition.position.y + (((int)actionByColumn / maxCols * size.y) + ((int)actionByColumn / maxCols * heightOffset)) / 2;
         
 
         foreach (SpellDetails s in SpellManager.instance.spells)
