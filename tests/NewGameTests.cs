@@ -65,43 +65,46 @@ public class NewGameTests
 	{
 		var culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-		using (var play = Play.SavedGame("MainRoom"))
+		try
 		{
-			play.Do("wait 1");
-			var apprentice = TamagotchiController.instance;
-			apprentice.myTamagotchiAttributes.totalCoins = 1234;
-			apprentice.myTamagotchiAttributes.level = 12;
-			apprentice.myTamagotchiAttributes.energy = 12.5f;
-			apprentice.tamagotchiBehaviour.currentForm = Forms.BAT;
-			apprentice.AddItem(TamagotchiItem.ItemType.PAD_RED, 2);
-			KitchenFoodManager.instance.UpdateMyFoodList(FoodIdentifier.CONJUREDDRINK, 4);
-			SpellManager.instance.GetSpellAttributes(Spell.CONJUREFOOD).enabled = true;
-			GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown = 50;
-			MemoryCard.Save();
-			PlayerPrefs.DeleteKey("YardActions");
-			PlayerPrefs.SetString("Spells", "");
-			var saved = DateTime.Now;
-
-			using (new Play("Lobby", play.DataPath))
+			using (var play = Play.SavedGame("MainRoom"))
 			{
-				MemoryCard.Load();
-				var attributes = MemoryCard.GetAttributes();
-				Assert.Equal((1234, 12, 12.5f), (attributes.totalCoins, attributes.level, attributes.energy));
-				Assert.Equal(Forms.BAT, MemoryCard.GetStatus().currentForm);
-				Assert.Contains(MemoryCard.LoadBackpack(), i => i.myType == TamagotchiItem.ItemType.PAD_RED && i.quantity == 2);
-				Assert.Contains(MemoryCard.GetFridge(), f => f.identifier == FoodIdentifier.CONJUREDDRINK && f.quantity == 7);
-				Assert.InRange((saved - MemoryCard.GetLastLoggedTime()).TotalSeconds, -1, 5);
-				PlayerPrefs.SetInt("TutorialPhaseCompleted", 1);
-				play.Do("click PlayButton", "wait 3");
-				Assert.InRange(GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown, 45f, 49.5f);
-				Assert.Equal(TamagotchiController.LevelToXp(13) - 1, TamagotchiController.instance.myTamagotchiAttributes.maxExperience);
-				Assert.Equal(Resources.LoadAll<SpellData>("Data/Spells").Length - 2, SpellManager.instance.spells.Count);
-				Assert.All(SpellManager.instance.spells, s => Assert.Equal(s.spellIndentifier == Spell.TRANSFORMHUMAN, s.enabled));
-				Assert.Equal(MemoryCard.GetYardActions().Count, Resources.LoadAll<ActionData>("Data/Actions/Yard").Length);
-				MemoryCard.DeleteData();
-				Assert.Equal(1234, MemoryCard.GetAttributes().totalCoins);
+				play.Do("wait 1");
+				var apprentice = TamagotchiController.instance;
+				apprentice.myTamagotchiAttributes.totalCoins = 1234;
+				apprentice.myTamagotchiAttributes.level = 12;
+				apprentice.myTamagotchiAttributes.energy = 12.5f;
+				apprentice.tamagotchiBehaviour.currentForm = Forms.BAT;
+				apprentice.AddItem(TamagotchiItem.ItemType.PAD_RED, 2);
+				KitchenFoodManager.instance.UpdateMyFoodList(FoodIdentifier.CONJUREDDRINK, 4);
+				SpellManager.instance.GetSpellAttributes(Spell.CONJUREFOOD).enabled = true;
+				GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown = 50;
+				MemoryCard.Save();
+				PlayerPrefs.DeleteKey("YardActions");
+				PlayerPrefs.SetString("Spells", "");
+				var saved = DateTime.Now;
+
+				using (new Play("Lobby", play.DataPath))
+				{
+					MemoryCard.Load();
+					var attributes = MemoryCard.GetAttributes();
+					Assert.Equal((1234, 12, 12.5f), (attributes.totalCoins, attributes.level, attributes.energy));
+					Assert.Equal(Forms.BAT, MemoryCard.GetStatus().currentForm);
+					Assert.Contains(MemoryCard.LoadBackpack(), i => i.myType == TamagotchiItem.ItemType.PAD_RED && i.quantity == 2);
+					Assert.Contains(MemoryCard.GetFridge(), f => f.identifier == FoodIdentifier.CONJUREDDRINK && f.quantity == 7);
+					Assert.InRange((saved - MemoryCard.GetLastLoggedTime()).TotalSeconds, -1, 5);
+					PlayerPrefs.SetInt("TutorialPhaseCompleted", 1);
+					play.Do("click PlayButton", "wait 3");
+					Assert.InRange(GameActionsController.instance.tamagotchiRoomActions[0].currentCooldown, 45f, 49.5f);
+					Assert.Equal(TamagotchiController.LevelToXp(13) - 1, TamagotchiController.instance.myTamagotchiAttributes.maxExperience);
+					Assert.Equal(Resources.LoadAll<SpellData>("Data/Spells").Length - 2, SpellManager.instance.spells.Count);
+					Assert.All(SpellManager.instance.spells, s => Assert.Equal(s.spellIndentifier == Spell.TRANSFORMHUMAN, s.enabled));
+					Assert.Equal(MemoryCard.GetYardActions().Count, Resources.LoadAll<ActionData>("Data/Actions/Yard").Length);
+					MemoryCard.DeleteData();
+					Assert.Equal(1234, MemoryCard.GetAttributes().totalCoins);
+				}
 			}
 		}
-		CultureInfo.CurrentCulture = culture;
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 }

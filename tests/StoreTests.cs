@@ -22,8 +22,8 @@ public class StoreTests
 			var log = new System.IO.StringWriter();
 			var console = System.Console.Out;
 			System.Console.SetOut(log);
-			play.Do("click " + Popup + "Buy", "wait 0.5");
-			System.Console.SetOut(console);
+			try { play.Do("click " + Popup + "Buy", "wait 0.5"); }
+			finally { System.Console.SetOut(console); }
 			Assert.DoesNotContain("/sair", log.ToString());
 			Assert.Equal(70, Apprentice.myTamagotchiAttributes.totalCoins);
 			Assert.Equal(5, KitchenFoodManager.instance.GetFridgeFood(FoodIdentifier.CONJUREDDRINK).quantity);

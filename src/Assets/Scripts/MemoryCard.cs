@@ -513,6 +513,17 @@ public class MemoryCard : System.Object {
 		return tamaCustomization;
 	}
 
+	// splits a saved line of fieldCount fields whose name, at nameField, may itself hold commas
+	private static List<string> SplitWithName (string saved, int nameField, int fieldCount)
+	{
+		List<string> fields = new List<string> (saved.Split (','));
+		while (fields.Count > fieldCount) {
+			fields [nameField] += "," + fields [nameField + 1];
+			fields.RemoveAt (nameField + 1);
+		}
+		return fields;
+	}
+
 	private static MemoryCard.Data.Customization LoadCustomization ()
 	{
 		if (!PlayerPrefs.HasKey ("SaveCustomization") || string.IsNullOrEmpty (PlayerPrefs.GetString ("SaveCustomization"))) {
@@ -521,11 +532,7 @@ public class MemoryCard : System.Object {
 
 		MemoryCard.Data.Customization customization = new MemoryCard.Data.Customization ();
 		string form = PlayerPrefs.GetString ("SaveCustomization");
-		List<string> formTable = new List<string> (form.Split (','));
-		while (formTable.Count > 10) {
-			formTable [0] += "," + formTable [1];
-			formTable.RemoveAt (1);
-		}
+		List<string> formTable = SplitWithName (form, 0, 10);
 
 		customization.characterName = formTable [0];
 		customization.wand = formTable [1];
@@ -1782,11 +1789,7 @@ public class MemoryCard : System.Object {
 
 		string[] petsTable = savedPets.Split ('|');
 		for (int i = 0; i < petsTable.Length; i++) {
-			List<string> petTable = new List<string> (petsTable [i].Split (','));
-			while (petTable.Count > 5) {
-				petTable [1] += "," + petTable [2];
-				petTable.RemoveAt (2);
-			}
+			List<string> petTable = SplitWithName (petsTable [i], 1, 5);
 			PetEntity.PetEntityData pet = new PetEntity.PetEntityData ();
 			pet.type = (PetEntity.PetType)int.Parse (petTable [0]);
 			pet.name = petTable [1];

@@ -75,7 +75,7 @@ public class BuyPopupStoreBehaviour : PopupBehaviour {
 		FillView();																					// Mostra na View
 
 		this.failCallback = failCallback;															// Completa a função da popup com as penas do método 
-		Open(() => { this.failCallback = delegate {}; buyCallback(); }, closeAlone);																// Abre a popup
+		Open(buyCallback, closeAlone);																// Abre a popup
 
 		this.gameObject.SetActive(true);															// Mostra o objeto que segura a popup
 
@@ -142,7 +142,8 @@ public class BuyPopupStoreBehaviour : PopupBehaviour {
 	}
 
 	public override void Close(){
-		failCallback();						
+		if(!confirmed)
+			failCallback();						
 		base.Close();
 	}
 

@@ -13,11 +13,11 @@ public class ConfirmPopupBehaviour : PopupBehaviour {
 		}
 		textMessage.text = message;
 		this.failCallback = failCallback;
-		Open(() => { this.failCallback = null; if(confirmCallback != null) confirmCallback(); }, closeAlone);
+		Open(confirmCallback, closeAlone);
 	}
 
 	public override void Close(){
-		if(failCallback != null)
+		if(failCallback != null && !confirmed)
 			failCallback();
 		base.Close();
 	}

@@ -24,6 +24,8 @@ public class PopupBehaviour : MonoBehaviour {
 	public ClipID cancelClip;
 	public string tagCanvasCamera = "MainCamera";
 	private bool closeAlone = true;
+	// set by Confirm, so that the Close it calls is not taken for a cancel
+	protected bool confirmed;
 
 	void Awake(){
 		m_canvas = GetComponentInChildren<Canvas>();
@@ -71,6 +73,7 @@ public class PopupBehaviour : MonoBehaviour {
     public void Open(UnityEngine.Events.UnityAction confirmCallback = null, bool closeAlone = true) {
 		this.confirmCallback += confirmCallback;
 		this.closeAlone = closeAlone;
+		confirmed = false;
 		StartTween(openTweenConfig, "OnEndOpenTween");
 	}
 
@@ -80,6 +83,7 @@ public class PopupBehaviour : MonoBehaviour {
 	}
 
     public void Confirm() {
+		confirmed = true;
 		SoundController.Static_PlaySound(confirmClip);
 		if(confirmCallback != null)
 			confirmCallback();
