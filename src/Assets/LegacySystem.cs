@@ -1,8 +1,0 @@
-namespace LegacySystem.IO
-{
-    using System.IO;
-
-    public class File
-    {
-    }
-}
