@@ -1518,7 +1518,7 @@ public class MemoryCard : System.Object {
 	}
 	#endregion
 
-	#region SpellTrigger
+	#region Spells
 	private static MemoryCard.Data.SpellSave StringToSpellSave (string spellInfo)
 	{
 		if (string.IsNullOrEmpty (spellInfo)) {

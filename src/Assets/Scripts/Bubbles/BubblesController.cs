@@ -19,14 +19,14 @@ public class BubblesController : MonoBehaviour
 
     public void PlopABubble()
     {
-        BubbleController randomIndex = allBubbles.PickRandomOne();
-        if (randomIndex.IsPloping())
+        BubbleController randomBubble = allBubbles.PickRandomOne();
+        if (randomBubble.IsPloping())
         {
             Invoke("PlopABubble", 1f);
         }
         else
         {
-            randomIndex.Plop(allPossibleColors.PickRandomOne());
+            randomBubble.Plop(allPossibleColors.PickRandomOne());
         }      
     }
 

@@ -75,9 +75,7 @@ public class GameActionsController : MonoBehaviour {
 
         if (SpellManager.instance) {
             for (int i = 0; i < SpellManager.instance.spells.Count; i++) {
-                var s = SpellManager.instance.spells[i];
-                var simpleAction = s.action;
-                tamagotchiAllActions.Add(simpleAction);
+                tamagotchiAllActions.Add(SpellManager.instance.spells[i].action);
             }
         }
     }
@@ -89,8 +87,7 @@ public class GameActionsController : MonoBehaviour {
 		    var lastLogged = MemoryCard.GetLastLoggedTime();
 		    currentTime = System.DateTime.Now;
 
-		    float totalSecondsSinceLastPlay = 0;
-		    totalSecondsSinceLastPlay = (float) (currentTime - lastLogged).TotalSeconds;
+		    float totalSecondsSinceLastPlay = (float) (currentTime - lastLogged).TotalSeconds;
 
 		    if (totalSecondsSinceLastPlay > 0) {
 		        ExecuteAllAutomaticActionSinceLastPlay(totalSecondsSinceLastPlay);
@@ -148,8 +145,7 @@ public class GameActionsController : MonoBehaviour {
 				if (MemoryCard.IsLoaded) {					
 					currentTime = System.DateTime.Now;
 
-					float totalSecondsSinceLastPlay = 0;
-					totalSecondsSinceLastPlay = (float) (currentTime - lastTimePaused).TotalSeconds;
+					float totalSecondsSinceLastPlay = (float) (currentTime - lastTimePaused).TotalSeconds;
 					if (TutorialMasterManager.IsEnded) {
 						ExecuteAllAutomaticActionSinceLastPlay(totalSecondsSinceLastPlay);
 						UpdateAllCooldownsSinceLastPlay(totalSecondsSinceLastPlay);
@@ -347,12 +343,12 @@ public class GameActionsController : MonoBehaviour {
 
 	    }
 
-	    var totalForde = TotalForcedActionsModifiers(secondsSinceLastPlay);
-	    agregatedMood.energyModifier += totalForde.energyModifier;
-        agregatedMood.happinessModifier += totalForde.happinessModifier;
-        agregatedMood.hygieneModifier += totalForde.hygieneModifier;
-        agregatedMood.manaModifier += totalForde.manaModifier;
-        agregatedMood.experienceModifier += totalForde.experienceModifier;
+	    var totalForced = TotalForcedActionsModifiers(secondsSinceLastPlay);
+	    agregatedMood.energyModifier += totalForced.energyModifier;
+        agregatedMood.happinessModifier += totalForced.happinessModifier;
+        agregatedMood.hygieneModifier += totalForced.hygieneModifier;
+        agregatedMood.manaModifier += totalForced.manaModifier;
+        agregatedMood.experienceModifier += totalForced.experienceModifier;
         
         TamagotchiController.instance.UpdateTamagotchiStats(agregatedMood);
 	}
@@ -880,7 +876,7 @@ public class GameActionsController : MonoBehaviour {
                     var forc = forcedActions[i];
 
                     float timeRemaining = TimeRemainingInAction(forc);
-                    if (IfIsInForcedActionTime(forc)) {
+                    if (IsInForcedActionTime(forc)) {
                         if ( ! forc.enable)
                             continue;
                         if (forc.executeAndDie) {
@@ -929,7 +925,7 @@ public class GameActionsController : MonoBehaviour {
 			}
 		}
     }
-    private bool IfIsInForcedActionTime(ForcedAction forcedAction) {
+    private bool IsInForcedActionTime(ForcedAction forcedAction) {
         var time = DateTime.Now.TimeOfDay;
 
         var start = new TimeSpan(forcedAction.startTime.hour, forcedAction.startTime.minutes, forcedAction.startTime.seconds);
@@ -1042,11 +1038,11 @@ public class GameActionsController : MonoBehaviour {
 	    }
 		//calculando quantos segundos faltam para a hora de acordar
 		TimeSpan time = DateTime.Now.TimeOfDay;		
-		var start = new TimeSpan(sleepAction.endTime.hour, sleepAction.endTime.minutes, sleepAction.endTime.seconds);
-		if (start < time) {
-		    start = start.Add( new TimeSpan(24, 0, 0) );
+		var end = new TimeSpan(sleepAction.endTime.hour, sleepAction.endTime.minutes, sleepAction.endTime.seconds);
+		if (end < time) {
+		    end = end.Add( new TimeSpan(24, 0, 0) );
 		}
-		var calc = start - time;
+		var calc = end - time;
 		return (int)calc.TotalSeconds;
     }
 

@@ -6,7 +6,7 @@ public class TextInput : MonoBehaviour
     public string stringToEdit = string.Empty;
     public GameObject okButton;
     public TextMesh display;
-    TouchScreenKeyboard k;
+    TouchScreenKeyboard keyboard;
 
 
     public void OnEnable()
@@ -18,16 +18,16 @@ public class TextInput : MonoBehaviour
 
     void OpenKeyboard()
     {
-        k = TouchScreenKeyboard.Open(stringToEdit);
+        keyboard = TouchScreenKeyboard.Open(stringToEdit);
     }
 
     void Update()
     {
-        if (k != null)
+        if (keyboard != null)
         {
-            if (k.active)
+            if (keyboard.active)
             {
-                stringToEdit = k.text;
+                stringToEdit = keyboard.text;
             }
             display.text = stringToEdit;
             if (stringToEdit != string.Empty)
@@ -43,10 +43,10 @@ public class TextInput : MonoBehaviour
 
     void OnOkPress()
     {
-        if (k != null && k.done)
+        if (keyboard != null && keyboard.done)
         {
             config.ConfigurePet(stringToEdit);
-            k = null;
+            keyboard = null;
             stringToEdit = string.Empty;
         }        
     }

@@ -224,8 +224,8 @@ public class TamagotchiController : MonoBehaviour {
 
 	public void CheckForAdventureItems() {
 		if (PlayerPrefs.HasKey ("WAND_MAGNIFIER") && PlayerPrefs.GetInt ("WAND_MAGNIFIER") == 1) {
-			TamagotchiItem magnifer = myItems.Find (x => x.myType == TamagotchiItem.ItemType.WAND_MAGNIFIER);
-			if (magnifer == null)
+			TamagotchiItem magnifier = myItems.Find (x => x.myType == TamagotchiItem.ItemType.WAND_MAGNIFIER);
+			if (magnifier == null)
 				AddItem (TamagotchiItem.ItemType.WAND_MAGNIFIER);
 		}
 		if (PlayerPrefs.HasKey ("XP_HALF_UP")) {
@@ -301,9 +301,9 @@ public class TamagotchiController : MonoBehaviour {
 			anim.SetInteger ("AnimState", (int)animState);
 			anim.SetBool ("AnimationChanged", true);
 			ChangeCurrentFormAnimation ();
-			StopCoroutine ("SetLevelUpfterSeconds");
-			StopCoroutine ("SetHappyAFterSeconds");
-			StopCoroutine ("SetIdlefterSeconds");
+			StopCoroutine ("SetLevelUpAfterSeconds");
+			StopCoroutine ("SetHappyAfterSeconds");
+			StopCoroutine ("SetIdleAfterSeconds");
 			StartCoroutine ("AnimationStateSet");
 			SoundController.StopSFX ();
 			switch (stateToSet) {
@@ -397,44 +397,44 @@ public class TamagotchiController : MonoBehaviour {
 
 		anim.SetBool ("AnimationChanged", false);
 
-		if (anim.GetInteger ("AnimState") == 4) {
-			StartCoroutine ("SetIdlefterSeconds", 3);
-		} else if (anim.GetInteger ("AnimState") == 20) {
-			StartCoroutine ("SetIdlefterSeconds", 1.8f);
-		} else if (anim.GetInteger ("AnimState") == 18) {
-			StartCoroutine ("SetIdlefterSeconds", 1f);
-		} else if (anim.GetInteger ("AnimState") == 23) {
+		if (anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.HAPPY) {
+			StartCoroutine ("SetIdleAfterSeconds", 3);
+		} else if (anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.LEVELUP) {
+			StartCoroutine ("SetIdleAfterSeconds", 1.8f);
+		} else if (anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.WAVE) {
+			StartCoroutine ("SetIdleAfterSeconds", 1f);
+		} else if (anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.WAVEDIRTY) {
 			if(tamagotchiBehaviour.currentForm == Forms.HUMAN)
-				StartCoroutine ("SetIdlefterSeconds", 1f);
+				StartCoroutine ("SetIdleAfterSeconds", 1f);
 			else 
-				StartCoroutine ("SetIdlefterSeconds", 1.5f);
-		} else if(anim.GetInteger("AnimState") == 10) {
+				StartCoroutine ("SetIdleAfterSeconds", 1.5f);
+		} else if(anim.GetInteger("AnimState") == (int)TamagotchiAnimationState.SPELLRIGHT) {
 			if (callLevelUp) {
 				if(tamagotchiBehaviour.currentForm == Forms.HUMAN)
-					StartCoroutine ("SetLevelUpfterSeconds", 1.9f);
+					StartCoroutine ("SetLevelUpAfterSeconds", 1.9f);
 				else
-					StartCoroutine ("SetLevelUpfterSeconds", 3f);
+					StartCoroutine ("SetLevelUpAfterSeconds", 3f);
 			}
 			else {
 				if(tamagotchiBehaviour.currentForm == Forms.HUMAN)
-					StartCoroutine ("SetHappyAFterSeconds", 1.9f);
+					StartCoroutine ("SetHappyAfterSeconds", 1.9f);
 				else
-					StartCoroutine ("SetHappyAFterSeconds", 3f);
+					StartCoroutine ("SetHappyAfterSeconds", 3f);
 			}
 		}
 	}
 
-	IEnumerator SetLevelUpfterSeconds(float seconds) {
+	IEnumerator SetLevelUpAfterSeconds(float seconds) {
 		yield return new WaitForSeconds (seconds);
 		SetAnimationState (TamagotchiAnimationState.LEVELUP);
 	}
 
-	IEnumerator SetHappyAFterSeconds(float seconds) {
+	IEnumerator SetHappyAfterSeconds(float seconds) {
 		yield return new WaitForSeconds (seconds);
 		SetAnimationState (TamagotchiAnimationState.HAPPY);
 	}
 
-	IEnumerator SetIdlefterSeconds(float seconds) {
+	IEnumerator SetIdleAfterSeconds(float seconds) {
 		yield return new WaitForSeconds (seconds);
 		SetAnimationState (GetCorrectIdleAnimation ());
 	}
@@ -514,17 +514,17 @@ public class TamagotchiController : MonoBehaviour {
 		if (tamagotchiBehaviour.isBusy) {
 			//if is executing, give the attributes and check if it is finished
 			if (tamagotchiBehaviour.isExecutingSimpleAction) {
-				float timeToDownload = 0f;
+				float actionDuration = 0f;
 				if (myCurrentAction.transformedTime != 0f && tamagotchiBehaviour.currentForm != Forms.HUMAN) {
-					timeToDownload = myCurrentAction.transformedTime;
+					actionDuration = myCurrentAction.transformedTime;
 				} else {
-					timeToDownload = myCurrentAction.actionTime;
+					actionDuration = myCurrentAction.actionTime;
 				}
-				if (tamagotchiBehaviour.currentActionTime < timeToDownload) {
+				if (tamagotchiBehaviour.currentActionTime < actionDuration) {
 					tamagotchiBehaviour.currentActionTime += Time.deltaTime;
-					actionBar.Value = 1 - tamagotchiBehaviour.currentActionTime / timeToDownload;
+					actionBar.Value = 1 - tamagotchiBehaviour.currentActionTime / actionDuration;
 				} else {
-					tamagotchiBehaviour.currentActionTime = timeToDownload;
+					tamagotchiBehaviour.currentActionTime = actionDuration;
 					UpdateTamagotchiStats (myCurrentAction.attributesModifier, true, false);
 					actionBar.Value = 0;
 					tamagotchiBehaviour.currentActionTime = 0f;
@@ -539,7 +539,7 @@ public class TamagotchiController : MonoBehaviour {
 
 					}
 					if (tamagotchiBehaviour.callSpellOnActionEnd) {
-						(SpellManager.instance as SpellManager).SendMessage (tamagotchiBehaviour.spellMethodName);
+						SpellManager.instance.SendMessage (tamagotchiBehaviour.spellMethodName);
 						tamagotchiBehaviour.callSpellOnActionEnd = false;
 						myCurrentAction.currentCooldown = myCurrentAction.cooldown;
 
@@ -646,8 +646,8 @@ public class TamagotchiController : MonoBehaviour {
 			BodyPartsManager.instance.SetDirty(false);
 		}
 
-		if (anim.GetInteger ("AnimState") == 0 || anim.GetInteger ("AnimState") == 11 || 
-			anim.GetInteger ("AnimState") == 13 || anim.GetInteger ("AnimState") == 8)
+		if (anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.IDLE || anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.IDLEDIRTY || 
+			anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.IDLESAD || anim.GetInteger ("AnimState") == (int)TamagotchiAnimationState.IDLESLEEPY)
 			SetAnimationState (GetCorrectIdleAnimation ());
 		
 		List<Warnings> details = new List<Warnings> ();
