@@ -9,7 +9,7 @@ public static class ListPlus
 	}
 
 	// Up to count different elements at random, in the order they are picked.
-	public static List<T> PickSomeRandonly<T>(this List<T> list, int count)
+	public static List<T> PickSomeRandomly<T>(this List<T> list, int count)
 	{
 		List<T> left = new List<T>(list);
 		List<T> picked = new List<T>();

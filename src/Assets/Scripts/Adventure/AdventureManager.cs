@@ -218,7 +218,7 @@ public class AdventureManager : MonoBehaviour
         if (validSublocations == null)
             return;
 
-        List<SublocationManager> allSublocations = validSublocations.PickSomeRandonly(numberOfItems);
+        List<SublocationManager> allSublocations = validSublocations.PickSomeRandomly(numberOfItems);
 
         for (int i = 0; i < allSublocations.Count; i++)
         {
