@@ -20,7 +20,7 @@ public class StorePageViewBehaviour : MonoBehaviour
         refPositions = new Transform[transform.childCount];
 
         int index = 0;
-        foreach (Transform item in transform.transform)
+        foreach (Transform item in transform)
         {
             refPositions[index] = item;
             index++;

@@ -19,7 +19,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
 
 	private static List<PopupDatabase> popup_db = new List<PopupDatabase>();	// Uma lista das referências de PopupDatabase criadas para nao ser muito pesada neh
 
-    private static PopupDatabase GetPopupDatase(string name) {
+    private static PopupDatabase GetPopupDatabase(string name) {
         for (int cont = 0, maxCont = popup_db.Count; cont < maxCont; cont++) {
             if (popup_db[cont].name.ToLower() == name.ToLower())
                 return popup_db[cont];
@@ -32,7 +32,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
     }
 
 	public static void Alert(string message, UnityAction confirmCallback, string databaseName = "Popups") {
-        PopupDatabase asset = GetPopupDatase(databaseName);
+        PopupDatabase asset = GetPopupDatabase(databaseName);
         if (asset == null)
             return;
         GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_alert.gameObject);
@@ -41,7 +41,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
     }
 
 	public static void Buy(StoreItemViewBehaviour.ItemInfo itemInfo, UnityAction buyCallback, UnityAction failCallback, string databaseName = "Popups") {
-		PopupDatabase asset = GetPopupDatase(databaseName);
+		PopupDatabase asset = GetPopupDatabase(databaseName);
 		if (asset == null)
 			return;
 		GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_buy.gameObject);
@@ -50,7 +50,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
 	}
 
 	public static void TutorialBuy(StoreItemViewBehaviour.ItemInfo itemInfo, UnityAction buyCallback, UnityAction failCallback, string databaseName = "Popups") {
-		PopupDatabase asset = GetPopupDatase(databaseName);
+		PopupDatabase asset = GetPopupDatabase(databaseName);
 		if (asset == null)
 			return;
 		GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_buy_tutorial.gameObject);
@@ -59,7 +59,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
 	}
 
 	public static void SuccessBuy(Sprite spriteThumbItem, int quantity, string itemName, UnityAction confirmCallback, bool isFridgeItem = false, string databaseName = "Popups"){
-		PopupDatabase asset = GetPopupDatase(databaseName);
+		PopupDatabase asset = GetPopupDatabase(databaseName);
 		if (asset == null)
 			return;
 		GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_successBuy.gameObject);
@@ -68,7 +68,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
 	}
 
 	public static void YesNo(string message, UnityAction confirmCallback, UnityAction cancelCallback, string databaseName = "Popups", Vector3? position = null, Camera camera = null) {
-        PopupDatabase asset = GetPopupDatase(databaseName);
+        PopupDatabase asset = GetPopupDatabase(databaseName);
         if (asset == null)
             return;
         GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_yesNo.gameObject);
@@ -86,7 +86,7 @@ public class PopupDatabase : ScriptableObject {					// ScriptableObject que arma
     }
 
 	public static void WinCoins(string databaseName = "Popups") {
-		PopupDatabase asset = GetPopupDatase(databaseName);
+		PopupDatabase asset = GetPopupDatabase(databaseName);
 		if (asset == null)
 			return;
 		GameObject popup = (GameObject)GameObject.Instantiate(asset.popup_winCoins.gameObject);

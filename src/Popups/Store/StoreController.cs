@@ -88,7 +88,7 @@ public class StoreController : MonoBehaviour {
 		int maxCount = defaultStorePageView.refPositions.Length;
 		int length = GetStoreItensLength();
 			
-		pagesCount = Mathf.CeilToInt((float)length/(float)maxCount);
+		pagesCount = Mathf.CeilToInt((float)length/maxCount);
 		pages = new StorePageViewBehaviour[pagesCount];
 		int itemIndex = 0;
 
@@ -140,10 +140,10 @@ public class StoreController : MonoBehaviour {
 							);
 					break;
 					case StoreType.FOOD:
-						FridgeFood search2 = KitchenFoodManager.instance.GetFridgeFood(foodStoreItem[itemIndex]);
+						FridgeFood fridgeFood = KitchenFoodManager.instance.GetFridgeFood(foodStoreItem[itemIndex]);
 						int numFood;
-						if(search2 != null){
-							numFood = search2.quantity;
+						if(fridgeFood != null){
+							numFood = fridgeFood.quantity;
 						}else{
 							numFood = 0;
 						}
@@ -252,9 +252,9 @@ public class StoreController : MonoBehaviour {
 
 				ItemRef item = Inventory.instance.GetItemRef(inventoryStoreItem[index]);										// Guarda os detalhes do item da loja atual
 				if(TamagotchiController.instance.myTamagotchiAttributes.totalCoins - item.m_cost * quantity >= 0){				// Se o jogador puder pagar
-					TamagotchiItem.ItemType biggerType = inventoryStoreItem[index];												// Guarda o ID do item sendo comprado
-					if(TamagotchiController.instance.TryAddItem(biggerType, quantity)){											// Se for efetuada a inclusao de acordo com a quantidade desejada
-						if(biggerType == TamagotchiItem.ItemType.PAD_BLUE){														// Se o item for o item do tutorial
+					TamagotchiItem.ItemType boughtType = inventoryStoreItem[index];												// Guarda o ID do item sendo comprado
+					if(TamagotchiController.instance.TryAddItem(boughtType, quantity)){											// Se for efetuada a inclusao de acordo com a quantidade desejada
+						if(boughtType == TamagotchiItem.ItemType.PAD_BLUE){														// Se o item for o item do tutorial
 							TutorialMasterManager.TryCompleteCurrStep("buy_cushion");											// Completa o passo do tutorial
 							TamagotchiController.instance.SwitchEquipItem(TamagotchiItem.ItemType.PAD_BLUE, true);				// Equipa o item na Tamagotchi
 						}

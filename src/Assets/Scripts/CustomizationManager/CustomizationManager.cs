@@ -59,7 +59,7 @@ public class CustomizationManager : MonoBehaviour {
 			
 			SoundController.Static_PlayBGMusic (ClipID.THEME1);
 			AnalyticsController.static_LogScreen(customizationTag);
-			CallAnaltytics(screens[currentScreenIndex].name);
+			CallAnalytics(screens[currentScreenIndex].name);
 		}
 	}
 	
@@ -165,7 +165,7 @@ public class CustomizationManager : MonoBehaviour {
 			Destroy(currentScreen);
 			currentScreenIndex ++;
 			currentScreen = Instantiate(screens[currentScreenIndex]);
-			CallAnaltytics(screens[currentScreenIndex].name);
+			CallAnalytics(screens[currentScreenIndex].name);
 			SetButtonReferences();
 			if (currentScreenIndex >= 3)
 			{
@@ -195,7 +195,7 @@ public class CustomizationManager : MonoBehaviour {
 		}
 	}
 
-	void CallAnaltytics(string screenName){
+	void CallAnalytics(string screenName){
 		switch(screenName){
 			case "GenderScreen":
 				AnalyticsController.static_LogScreen("/personagem/sexo");

@@ -18,18 +18,18 @@ public class WandSelectionScreen : MonoBehaviour
         int rows = 0;
         int cols = 0;
         int firstCircle = 0;
-        foreach (Sprite c in wands)
+        foreach (Sprite wand in wands)
         {
             GameObject myButton = Instantiate(buttonPrefab, transform.position, Quaternion.identity) as GameObject;
-            myButton.GetComponent<SpriteRenderer>().sprite = c;
-            myButton.name = "" + wands.IndexOf(c);
+            myButton.GetComponent<SpriteRenderer>().sprite = wand;
+            myButton.name = "" + wands.IndexOf(wand);
             myButton.transform.parent = transform;
             myButton.GetComponent<SpriteButton>().targetObject = CustomizationManager.instance.gameObject;
             myButton.GetComponent<SpriteButton>().sendGameObject = true;	
 	
 			if( firstCircle == 0 )
 			{
-				CustomizationManager.instance.SetWandByName(c.name);
+				CustomizationManager.instance.SetWandByName(wand.name);
 				firstCircle = -1;
 			}
 			myButtons.Add(myButton);

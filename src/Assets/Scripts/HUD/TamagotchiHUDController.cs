@@ -86,7 +86,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		UptadeTimeHUD();
+		UpdateTimeHUD();
 		ShowNewSpellEffect();
 		
 		if(Application.loadedLevelName == "Room" && GameActionsController.instance.IsInSleepTime())
@@ -313,7 +313,7 @@ public class TamagotchiHUDController : MonoBehaviour {
 		
 	}
 	
-	void UptadeTimeHUD ()
+	void UpdateTimeHUD ()
 	{
 		timeText.text = string.Empty + System.DateTime.Now.Hour + ":" + (System.DateTime.Now.Minute >= 10 ? string.Empty + System.DateTime.Now.Minute : "0" + System.DateTime.Now.Minute) + ":" + (System.DateTime.Now.Second >= 10 ? string.Empty + System.DateTime.Now.Second : "0" + System.DateTime.Now.Second);
 		

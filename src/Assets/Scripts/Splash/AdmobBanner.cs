@@ -85,7 +85,7 @@ public class AdmobBanner : MonoBehaviour
 
 			case NetworkReachability.ReachableViaCarrierDataNetwork:
 
-				reachable = (false) ? true : false;
+				reachable = allowCarrierDataNetwork;
 
 			break;
 
@@ -157,9 +157,9 @@ public class AdmobBanner : MonoBehaviour
 		ad.OnAdClosed += this.OnAdClosed;
 		// Load an interstitial ad.
 		
-		AdRequest.Builder  m_CbuiltRequest = new AdRequest.Builder();
+		AdRequest.Builder  requestBuilder = new AdRequest.Builder();
 		
-		AdRequest request = m_CbuiltRequest
+		AdRequest request = requestBuilder
 			.TagForChildDirectedTreatment(true)
 				.Build ();
 		

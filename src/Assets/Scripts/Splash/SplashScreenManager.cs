@@ -27,14 +27,14 @@ public class SplashScreenManager : MonoBehaviour
 		colour.a = 0;
 		splashes.color = colour;
 		
-		Vector3 c = mainCamera.WorldToScreenPoint(splashes.GetBounds().extents);
+		Vector3 extentsOnScreen = mainCamera.WorldToScreenPoint(splashes.GetBounds().extents);
 		if(splashes.GetComponent<Renderer>().bounds.max.x < Screen.width)
 		{
-			widthScale = c.x/Screen.width/3f;
+			widthScale = extentsOnScreen.x/Screen.width/3f;
 		}
 		else
 		{
-			widthScale = Screen.width/c.x/3f;
+			widthScale = Screen.width/extentsOnScreen.x/3f;
 		}
 		
 		splashes.transform.localScale = new Vector2(widthScale,widthScale);

@@ -132,8 +132,8 @@ public class BodyPartsManager : MonoBehaviour
         gender = TamagotchiController.Gender.MALE;
         form = TamagotchiController.Form.HUMAN;
 
-        foreach (GameObject male in allParts)
-            male.SetActive(false);
+        foreach (GameObject part in allParts)
+            part.SetActive(false);
 
         foreach (GameObject male in maleParts)
             male.SetActive(true);
@@ -147,8 +147,8 @@ public class BodyPartsManager : MonoBehaviour
         gender = TamagotchiController.Gender.FEMALE;
         form = TamagotchiController.Form.HUMAN;
 
-        foreach (GameObject male in allParts)
-            male.SetActive(false);
+        foreach (GameObject part in allParts)
+            part.SetActive(false);
 
         foreach (GameObject female in femaleParts)
             female.SetActive(true);
@@ -161,8 +161,8 @@ public class BodyPartsManager : MonoBehaviour
     {
         form = TamagotchiController.Form.BUNNY;
 
-        foreach (GameObject male in allParts)
-            male.SetActive(false);
+        foreach (GameObject part in allParts)
+            part.SetActive(false);
 
         foreach (GameObject bunny in bunnyParts)
             bunny.SetActive(true);
@@ -175,8 +175,8 @@ public class BodyPartsManager : MonoBehaviour
     {
         form = TamagotchiController.Form.BAT;
 
-        foreach (GameObject male in allParts)
-            male.SetActive(false);
+        foreach (GameObject part in allParts)
+            part.SetActive(false);
 
         foreach (GameObject bat in batParts)
             bat.SetActive(true);
@@ -189,8 +189,8 @@ public class BodyPartsManager : MonoBehaviour
     {
         form = TamagotchiController.Form.MOUSE;
 
-        foreach (GameObject male in allParts)
-            male.SetActive(false);
+        foreach (GameObject part in allParts)
+            part.SetActive(false);
 
         foreach (GameObject mouse in mouseParts)
             mouse.SetActive(true);
