@@ -45,7 +45,7 @@ public class TutorialManager : MonoBehaviour
 	public Transform positionBalloon3;
 	public GameObject balloon3;
 	
-	private GameObject tempBallon;
+	private GameObject currentBalloon;
 	
 	public SpriteButton ScreenClick;
 	
@@ -94,7 +94,7 @@ public class TutorialManager : MonoBehaviour
 		
 		GameObject talkingGameObj = null;
 		
-		Transform ballonTransform = null;
+		Transform balloonTransform = null;
 		
 		int charsPerLine = 0;
 		
@@ -103,16 +103,16 @@ public class TutorialManager : MonoBehaviour
 		case TalkingChar.CHARBALLOON1:
 			talkingGameObj = balloon1;
 			charsPerLine = 20;
-			ballonTransform = positionBalloon1;
+			balloonTransform = positionBalloon1;
 			break;
 		case TalkingChar.CHARBALLOON2:
 			talkingGameObj = balloon2;
-			ballonTransform = positionBalloon2;
+			balloonTransform = positionBalloon2;
 			charsPerLine = 26;
 			break;
 		case TalkingChar.CHARBALLOON3:
 			talkingGameObj = balloon3;
-			ballonTransform = positionBalloon3;
+			balloonTransform = positionBalloon3;
 			charsPerLine = 35;
 			break;
 		case TalkingChar.NONE:
@@ -121,10 +121,10 @@ public class TutorialManager : MonoBehaviour
 		
 		if(talkingGameObj != null)
 		{
-			tempBallon = (GameObject)Instantiate(talkingGameObj, ballonTransform.position, Quaternion.identity);
-			tempBallon.transform.parent = ballonTransform;
-			tempBallon.transform.localPosition = Vector3.zero;
-			tempBallon.GetComponentInChildren<TextMesh>().text = TextLineBreak.CheckLineBreak(thisStep.text, charsPerLine);
+			currentBalloon = (GameObject)Instantiate(talkingGameObj, balloonTransform.position, Quaternion.identity);
+			currentBalloon.transform.parent = balloonTransform;
+			currentBalloon.transform.localPosition = Vector3.zero;
+			currentBalloon.GetComponentInChildren<TextMesh>().text = TextLineBreak.CheckLineBreak(thisStep.text, charsPerLine);
 		}
 		
 		Vector3 arrowOriginalPosition = thisStep.arrow != null ? thisStep.arrow.transform.position : Vector3.zero;
@@ -218,9 +218,9 @@ public class TutorialManager : MonoBehaviour
 			iTween.Stop(thisStep.arrow);
 		}
 		
-		if(tempBallon != null)
+		if(currentBalloon != null)
 		{
-			Destroy(tempBallon);
+			Destroy(currentBalloon);
 		}
 		
 		if(thisStep.arrow != null)

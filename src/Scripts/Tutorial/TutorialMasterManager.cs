@@ -40,7 +40,7 @@ public class TutorialMasterManager : MonoBehaviour
     }
     #endregion
 
-    #region Methods and Corroutines
+    #region Methods and Coroutines
     private void Awake()
     {
         if (instance == null)
@@ -102,7 +102,7 @@ public class TutorialMasterManager : MonoBehaviour
         string currentStepCode = tutorialGroups[currGroup].CurrStep.CodeID;
         int currentStepCodePosition = tutorialGroups[currGroup].CurrStep.CodePosition;
         int currentStepCodeTypeBallonID = tutorialGroups[currGroup].CurrStep.CodeTypeBallonID;
-        bool currentInverScaleX = tutorialGroups[currGroup].CurrStep.InvertScaleX;
+        bool currentInvertScaleX = tutorialGroups[currGroup].CurrStep.InvertScaleX;
         int currentStepBalloonRelativePosition = tutorialGroups[currGroup].CurrStep.CodeBalloonRelativePosition;
 
         for (int i = 0, count = ref_blockObjects.Length; i < count; i++)
@@ -181,16 +181,16 @@ public class TutorialMasterManager : MonoBehaviour
                         ref_balloons[tempBalloonIndex].balloonObject.transform.position = tempTutorialCharacter.GetChildByName("REF_BALLOON_" + currentStepBalloonRelativePosition).transform.position;
                     }
 
-                    if (currentInverScaleX && tempTutorialCharacter != null)
+                    if (currentInvertScaleX && tempTutorialCharacter != null)
                     {
-                        Vector3 temp = tempTutorialCharacter.transform.localScale;
-                        temp.x = temp.x * -1;
+                        Vector3 scale = tempTutorialCharacter.transform.localScale;
+                        scale.x = scale.x * -1;
 
-                        tempTutorialCharacter.transform.localScale = temp;
+                        tempTutorialCharacter.transform.localScale = scale;
 
-                        temp = ref_balloons[tempBalloonIndex].balloonObject.GetComponentInChildren<TextMesh>().gameObject.transform.localScale;
-                        temp.x = temp.x * -1;
-                        ref_balloons[tempBalloonIndex].balloonObject.GetComponentInChildren<TextMesh>().gameObject.transform.localScale = temp;
+                        scale = ref_balloons[tempBalloonIndex].balloonObject.GetComponentInChildren<TextMesh>().gameObject.transform.localScale;
+                        scale.x = scale.x * -1;
+                        ref_balloons[tempBalloonIndex].balloonObject.GetComponentInChildren<TextMesh>().gameObject.transform.localScale = scale;
                     }
                 }
 
@@ -456,9 +456,9 @@ public class TutorialMasterManager : MonoBehaviour
                     }
                     else
                     {
-                        SpellDetails transmorpMouse = SpellManager.instance.spells.Find(x => x.spellIndentifier == Spell.TRANSMORPHMOUSE);
+                        SpellDetails transmorphMouse = SpellManager.instance.spells.Find(x => x.spellIndentifier == Spell.TRANSMORPHMOUSE);
 
-                        if (transmorpMouse.enabled)
+                        if (transmorphMouse.enabled)
                         {
                             if (TamagotchiController.instance.tamagotchiBehaviour.currentForm != Forms.HUMAN)
                             {
@@ -479,18 +479,18 @@ public class TutorialMasterManager : MonoBehaviour
                             {
                                 TamagotchiController.instance.myTamagotchiAttributes.experience = 50f;
 
-                                transmorpMouse.enabled = false;
-                                transmorpMouse.recentEnabled = false;
-                                transmorpMouse.showNewSpellBarEffect = false;
-                                transmorpMouse.showNewSpellButtonEffect = false;
-                                transmorpMouse.currentTimeStudied = 0f;
+                                transmorphMouse.enabled = false;
+                                transmorphMouse.recentEnabled = false;
+                                transmorphMouse.showNewSpellBarEffect = false;
+                                transmorphMouse.showNewSpellButtonEffect = false;
+                                transmorphMouse.currentTimeStudied = 0f;
                             }
                         }
                         else
                         {
                             TamagotchiController.instance.myTamagotchiAttributes.experience = 50f;
                             TamagotchiController.instance.myCurrentStudy = null;
-                            transmorpMouse.currentTimeStudied = 0f;
+                            transmorphMouse.currentTimeStudied = 0f;
 
                             TamagotchiController.instance.tamagotchiBehaviour.ClearActions();
                         }

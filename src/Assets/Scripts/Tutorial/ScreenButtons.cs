@@ -56,7 +56,7 @@ public class ScreenButtons : MonoBehaviour {
 		if(positionButtons)
 		{
 			Bounds buttonBounds = buttonPrefab.GetComponent<Renderer>().bounds;			
-			Vector2 buttonWidth = new Vector2(buttonBounds.size.x, buttonPrefab.GetComponent<Renderer>().bounds.size.y);
+			Vector2 buttonSize = new Vector2(buttonBounds.size.x, buttonPrefab.GetComponent<Renderer>().bounds.size.y);
 
 			float initialButtonPositionX = 0.0f;
 
@@ -64,31 +64,31 @@ public class ScreenButtons : MonoBehaviour {
 
 			if(maxCols > myButtons.Count)
 			{
-				initialButtonPositionX = buttonsStartPosition.position.x - ((max * buttonWidth.x) + (max * widthOffset))/2;
+				initialButtonPositionX = buttonsStartPosition.position.x - ((max * buttonSize.x) + (max * widthOffset))/2;
 			}
 			else
 			{
-				initialButtonPositionX = buttonsStartPosition.position.x - (((maxCols - 1) * buttonWidth.x) + ((maxCols - 1) * widthOffset))/2;
+				initialButtonPositionX = buttonsStartPosition.position.x - (((maxCols - 1) * buttonSize.x) + ((maxCols - 1) * widthOffset))/2;
 			}
 
-			int j = 0;
-			int k = 0;
+			int col = 0;
+			int row = 0;
 
-			float initialButtonPositionY = buttonsStartPosition.position.y + (((myButtons.Count - 1)/maxCols * buttonWidth.y) + ((myButtons.Count - 1)/maxCols * heightOffset))/2;
+			float initialButtonPositionY = buttonsStartPosition.position.y + (((myButtons.Count - 1)/maxCols * buttonSize.y) + ((myButtons.Count - 1)/maxCols * heightOffset))/2;
 
 			for (int i = 0; i < myButtons.Count; i++)
 			{
 				GameObject buttonObject = myButtons[i];				
 
-				if(j >= maxCols)
+				if(col >= maxCols)
 				{
-					k++;
-					j = 0;
+					row++;
+					col = 0;
 				}
 
-				Vector3 position = new Vector3(initialButtonPositionX + (j * widthOffset) + (buttonWidth.x*j), initialButtonPositionY - (k * heightOffset) - (k * buttonWidth.y), buttonsStartPosition.position.z);
+				Vector3 position = new Vector3(initialButtonPositionX + (col * widthOffset) + (buttonSize.x*col), initialButtonPositionY - (row * heightOffset) - (row * buttonSize.y), buttonsStartPosition.position.z);
 				buttonObject.transform.position = position;
-				j++;
+				col++;
 			}
 		}
 

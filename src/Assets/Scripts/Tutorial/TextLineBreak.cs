@@ -12,22 +12,22 @@ public static class TextLineBreak{
 			
 			string[] stringsToBreak = labelText.Split(new char []{' ','\n'});			
 			
-			string aux = String.Empty;
+			string line = String.Empty;
 
 			for (int i = 0; i < stringsToBreak.Length; i++)
 			{
-				if(aux.Length + stringsToBreak[i].Length < maxSize)
+				if(line.Length + stringsToBreak[i].Length < maxSize)
 				{
-					aux += stringsToBreak[i] + " ";
+					line += stringsToBreak[i] + " ";
 				}
 				else
 				{
-					breakedLabelText += aux + "\n";
-					aux = stringsToBreak[i] + " "; 
+					breakedLabelText += line + "\n";
+					line = stringsToBreak[i] + " "; 
 				}
 			}
 
-			breakedLabelText += aux;
+			breakedLabelText += line;
 		
 		} else {
 			breakedLabelText = labelText;

@@ -68,7 +68,7 @@ public class TransitionManager : MonoBehaviour
 				}
 			}
 			currentLevelToLoad = levelToLoad;
-			StartCoroutine("TrasitionInAnimation");
+			StartCoroutine("TransitionInAnimation");
 		}
 	}
 
@@ -140,7 +140,7 @@ public class TransitionManager : MonoBehaviour
 	
 	public void TransitionOut()
 	{
-		StartCoroutine("TrasitionOutAnimation");
+		StartCoroutine("TransitionOutAnimation");
 	}
 
 	void OnLevelWasLoaded(int level)
@@ -181,13 +181,13 @@ public class TransitionManager : MonoBehaviour
 			if (isAdventureTransition) {
 				StartCoroutine ("TransitionOutAdventureAnimation");
 			} else {
-				StartCoroutine ("TrasitionOutAnimation");
+				StartCoroutine ("TransitionOutAnimation");
 			}
 			break;
 		}
 	}
 
-	IEnumerator TrasitionInAnimation()
+	IEnumerator TransitionInAnimation()
 	{
 		curTransTime = 0.0f;
 		this.doingTransition = true;
@@ -220,10 +220,10 @@ public class TransitionManager : MonoBehaviour
 	public void TransitionInWithoutRoutines(AtDarkScreen whatToDoAfter)
 	{
 		atDarkScreen += whatToDoAfter;
-		StartCoroutine("TrasitionInAnimation");
+		StartCoroutine("TransitionInAnimation");
 	}
 	
-	IEnumerator TrasitionOutAnimation()
+	IEnumerator TransitionOutAnimation()
 	{
 		curTransTime = 0.0f;
 
