@@ -161,7 +161,7 @@ public class BroomGameController : MonoBehaviour
 
     public void CloseTutorial()
     {
-        GameObject.Find("TutorialAnimation").gameObject.SetActive(false);
+        GameObject.Find("TutorialAnimation").SetActive(false);
         runningTutorial = false;
     }
 }

@@ -22,12 +22,12 @@ public class HoppingGameOver : MonoBehaviour
 
     public void GiveReward(int highScore)
     {
-        int coinsGiven = Solve(highScore);
+        int coinsGiven = CoinsForPlatforms(highScore);
         SetCoins(coinsGiven);
         TamagotchiController.CoinsToAdd(coinsGiven);
     }
 
-    private int Solve(int plats, int level = 1)
+    private int CoinsForPlatforms(int plats, int level = 1)
     {
         if (plats < 15)
         {
@@ -35,7 +35,7 @@ public class HoppingGameOver : MonoBehaviour
         }
         else
         {
-            return 15 * level + Solve(plats - 15, level + 1);
+            return 15 * level + CoinsForPlatforms(plats - 15, level + 1);
         }
     }
 

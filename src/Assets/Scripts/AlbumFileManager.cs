@@ -26,7 +26,6 @@ public class AlbumFileManager : MonoBehaviour {
 
     void Awake()
     {
-        myPath = Application.persistentDataPath + "/";
         myPath = Application.persistentDataPath + "/../../../../DCIM/album_name/";
     }
 

@@ -58,7 +58,7 @@ public class AdventureGameOver : MonoBehaviour
         switch (this.winner)
         {
             case AdventureBattleManager.Turn.PLAYER:
-                SortBattlePrize();
+                DrawBattlePrize();
                 break;
             case AdventureBattleManager.Turn.ENEMY:
                 Quit();
@@ -71,7 +71,7 @@ public class AdventureGameOver : MonoBehaviour
         this.myRenderer.gameObject.SetActive(false);
     }
 
-    public void SortBattlePrize()
+    public void DrawBattlePrize()
     {
         if (AdventureManager.instance == null)
             return;

@@ -88,8 +88,8 @@ public class AdventureManager : MonoBehaviour
         if (PlayerPrefs.HasKey(tutorial_playerprefs) && PlayerPrefs.GetInt(tutorial_playerprefs) == 1 && !isTutorialMode)
         {
             AnalyticsController.static_LogScreen("/aventura/primeiro-comodo");
-            SortObjective();
-            SortItems(numberOfItems);
+            DrawObjective();
+            DrawItems(numberOfItems);
             ClearTutorialObjects();
         }
         else
@@ -207,13 +207,13 @@ public class AdventureManager : MonoBehaviour
         }
     }
 
-    private void SortObjective()
+    private void DrawObjective()
     {
         objective = validSublocations.PickRandomOne();
         objective.isObjective = true;
     }
 
-    private void SortItems(int numberOfItems, int itemIndex = -1)
+    private void DrawItems(int numberOfItems, int itemIndex = -1)
     {
         if (validSublocations == null)
             return;
@@ -240,7 +240,7 @@ public class AdventureManager : MonoBehaviour
     public void BattleStart()
     {
         battleObject.gameObject.SetActive(true);
-        battleObject.PopulateApprendice();
+        battleObject.PopulateApprentice();
         SoundController.Static_PlayBGMusic(ClipID.ADVENTURE_BATTLE, false);
         iTween.MoveTo(battleObject.gameObject, new Vector3(0.0f, 0.0f, battleObject.transform.position.z), 1.0f);
 

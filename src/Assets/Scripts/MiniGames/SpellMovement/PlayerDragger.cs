@@ -30,9 +30,7 @@ public class PlayerDragger : MonoBehaviour {
         SoundController.Static_PlaySound(ClipID.SFX_SPELLREFLECTION_SHIELD, false, 0f);
 
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector3 position = transform.position;
-
-        mousePos.z = position.z;
+        mousePos.z = transform.position.z;
         transform.position = mousePos;
 
         if (transform.position.x > 0)

@@ -12,11 +12,10 @@ public class SpellPerspective : MonoBehaviour {
 
 public void Update()
 {
-    float t = 0;
-    t = (enemy.position.z - transform.position.z) / (enemy.position.z - target.position.z);
+    float t = (enemy.position.z - transform.position.z) / (enemy.position.z - target.position.z);
 
-        float temp = (maxScale - minScale) * t + minScale;
-        transform.localScale = new Vector3(temp, temp, 1);
+        float scale = (maxScale - minScale) * t + minScale;
+        transform.localScale = new Vector3(scale, scale, 1);
 
 }
 

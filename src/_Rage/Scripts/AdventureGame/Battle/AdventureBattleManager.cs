@@ -83,7 +83,7 @@ public class AdventureBattleManager : MonoBehaviour
 
     private int spells;
 
-    public void PopulateApprendice()
+    public void PopulateApprentice()
     {
         Transform parent;
 
@@ -185,9 +185,9 @@ public class AdventureBattleManager : MonoBehaviour
                 instantiatedSpell = Instantiate(fireSpell, p_spawningPosition.position, Quaternion.identity) as GameObject;
                 break;
         }
-        BattleSpell batSpell = instantiatedSpell.GetComponent<BattleSpell>();
-        batSpell.myManager = this;
-        batSpell.ShootSpell(explosionEnemy);
+        BattleSpell battleSpell = instantiatedSpell.GetComponent<BattleSpell>();
+        battleSpell.myManager = this;
+        battleSpell.ShootSpell(explosionEnemy);
         SoundController.Static_PlaySound(ClipID.SFX_SPELLREFLECTION_LAUNCH, false);
 
     }
@@ -211,26 +211,26 @@ public class AdventureBattleManager : MonoBehaviour
                 instantiatedSpell = Instantiate(fireSpell, e_spawningPosition.position, Quaternion.identity) as GameObject;
                 break;
         }
-        BattleSpell batSpell = instantiatedSpell.GetComponent<BattleSpell>();
-        batSpell.myManager = this;
-        batSpell.ShootSpell(explosionPlayer);
+        BattleSpell battleSpell = instantiatedSpell.GetComponent<BattleSpell>();
+        battleSpell.myManager = this;
+        battleSpell.ShootSpell(explosionPlayer);
         SoundController.Static_PlaySound(ClipID.SFX_SPELLREFLECTION_LAUNCH, false);
     }
 
     public void OnSpellComplete()
     {
-        GameObject instantiatedExplosion = spellExplosions.Find(x => x.myType == randomSpell).explosion;
+        GameObject explosion = spellExplosions.Find(x => x.myType == randomSpell).explosion;
         if (turn == Turn.PLAYER)
         {
             turn = Turn.ENEMY;
-            Instantiate(instantiatedExplosion, explosionEnemy.position, Quaternion.identity);
+            Instantiate(explosion, explosionEnemy.position, Quaternion.identity);
             SoundController.Static_PlaySound(ClipID.SFX_SPELLREFLECTION_BLOCK, false);
             
             Invoke("ToPlayer", 1f);
         } else
         {
             turn = Turn.PLAYER;
-            Instantiate(instantiatedExplosion, explosionPlayer.position, Quaternion.identity);
+            Instantiate(explosion, explosionPlayer.position, Quaternion.identity);
             SoundController.Static_PlaySound(ClipID.SFX_SPELLREFLECTION_BLOCK, false);
 
             Invoke("ToEnemy", 1f);
