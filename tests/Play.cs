@@ -65,16 +65,16 @@ public sealed class Play : IDisposable
 			data = first.DataPath;
 		}
 		var play = new Play(scene, data, asleep);
-		play.owner = true;
+		play.ownsSavedGame = true;
 		return play;
 	}
-	bool owner;
+	bool ownsSavedGame;
 	public GameObject this[string path] { get { return Commands.Find(path); } }
 
 	public void Dispose()
 	{
 		Engine.SceneLoaded -= Loaded.Add;
 		Assert.Empty(Engine.Exceptions);
-		if (ownsData || owner) Directory.Delete(DataPath, true);
+		if (ownsData || ownsSavedGame) Directory.Delete(DataPath, true);
 	}
 }

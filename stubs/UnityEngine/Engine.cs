@@ -42,7 +42,7 @@ namespace UnityEngine.Headless
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 		}
 
-		/// <summary>Adds a scene to the build order; its layout builds its objects, null while it has none.</summary>
+		/// <summary>Adds a scene to the build order; its layout builds its objects, null when it has none.</summary>
 		public static void RegisterScene(string name, Action layout) { layouts[name] = layout; if (!sceneOrder.Contains(name)) sceneOrder.Add(name); }
 		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
@@ -82,7 +82,7 @@ namespace UnityEngine.Headless
 			Application.loadedLevel = sceneOrder.IndexOf(name);
 			Action layout;
 			if (layouts.TryGetValue(name, out layout) && layout != null) Build(layout);
-			else Console.WriteLine("[scene] '" + name + "' has no layout yet: the scene is empty.");
+			else Console.WriteLine("[scene] '" + name + "' has no layout: the scene is empty.");
 			foreach (var g in SceneObjects().Where(g => sendLoaded && g.activeInHierarchy).ToList())
 				foreach (var c in g.components.OfType<MonoBehaviour>().ToList())
 				{

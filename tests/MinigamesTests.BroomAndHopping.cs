@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MinigamesTests
+public partial class MinigamesTests
 {
 	static TamagotchiAttributes Attributes { get { return TamagotchiController.instance.myTamagotchiAttributes; } }
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Minigames2Tests
+public partial class MinigamesTests
 {
 	static string Text(Play play, string path) { return play[path].GetComponent<TextMesh>().text; }
 
