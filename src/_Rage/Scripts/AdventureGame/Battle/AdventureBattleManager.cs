@@ -102,7 +102,7 @@ public class AdventureBattleManager : MonoBehaviour
 
     public void Begin()
     {
-        PlayerPrefs.SetInt("adventure_mode_tutorial", 1);
+        PlayerPrefs.SetInt(AdventureManager.tutorial_playerprefs, 1);
 
         AdventureManager.instance.AddXP(xpPerBattle);
         Invoke("BattleStart", 2f);
